@@ -25,10 +25,6 @@ namespace AspNetCoreGeneratedDocument
     using Microsoft.AspNetCore.Mvc.Razor;
     using Microsoft.AspNetCore.Mvc.TagHelpers;
     using EPiServer;
-    using EPiServer.Web.Mvc.Html;
-    using EPiServer.Cms.Shell.UI;
-    using EPiServer.Framework.Localization;
-    using EPiServer.Framework;
     using EPiServer.ServiceLocation;
 
 #nullable restore

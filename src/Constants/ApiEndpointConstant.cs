@@ -26,7 +26,13 @@ namespace LorreRel.Constants
         /// Unlike the relative entries above, these are absolute URLs.
         /// </summary>
         public static readonly string AudienceURL = "https://api.sdl.com";
-        public static readonly string Auth0Url = "https://sdl-prod.eu.auth0.com/oauth/token";
+        public static string Auth0Url { get; private set; } = "https://sdl-prod.eu.auth0.com/oauth/token";
+
+        /// <summary>
+        /// Points Auth0Url at the LanguageCloud:Auth0Url setting where one is given.
+        /// </summary>
+        public static void Configure(Microsoft.Extensions.Configuration.IConfiguration configuration)
+            => Auth0Url = configuration["LanguageCloud:Auth0Url"] ?? Auth0Url;
 
 
 

@@ -54,6 +54,16 @@ namespace LorreRel.Constants
         /// The `1 suffix is how .NET names a generic type with one type parameter, so these match
         /// PropertyBlock&lt;T&gt; and PropertyCollection&lt;T&gt; by Type.Name.
         /// </summary>
+        /// <summary>
+        /// Validation message of a project name; a const, as an attribute argument needs one.
+        /// </summary>
+        public const string ProjectNameInvalidConstant = "Project name cannot contain the following characters: '\\ / : * ? \" ' < > |'";
+
+        /// <summary>
+        /// Name the scheduled import job logs under, as its ScheduledPlugIn DisplayName.
+        /// </summary>
+        public static readonly string RWSScheduledTranslatorJob_LorreRelJob = "LorreRelJob";
+
         public static readonly string[] RWSCustomPropertyTypesList = new string[] { "PropertyBlock`1", "PropertyCollection`1" };
     }
 }

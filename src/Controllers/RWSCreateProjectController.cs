@@ -32,10 +32,8 @@ using LorreRel.RWSFilters;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using EPiServer.Web;
-using EPiServer.Web.Routing;
 using EPiServer;
 using EPiServer.ServiceLocation;
-using EPiServer.Globalization;
 using System.Threading.Tasks;
 
 namespace LorreRel.Controllers

@@ -65,7 +65,7 @@ namespace LorreRel.Controllers
                 {
                     DateTime utcTime = f.CreationTime;
                     DateTime istTime = TimeZoneInfo.ConvertTime(utcTime, istTimeZone);
-                    string fileName = $"/Download/{f.Name}/{pathType}";
+                    string fileName = $"/RWSFileList/download/{f.Name}/{pathType}";
                     return $@"
                    <a href='{fileName}'><b>File Name:</b> {Path.GetFileNameWithoutExtension(f.Name)}</a><br>
                     <b>Server Time Zone:</b> {utcTime:dd-MM-yyyy HH:mm:ss}<br>

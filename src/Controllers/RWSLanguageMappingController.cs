@@ -4,13 +4,11 @@
  * go to the shared exception filter named in the attribute.
  */
 using EPiServer.Core;
-using EPiServer.Data;
 using EPiServer.Security;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 using LorreRel;
-using LorreRel.Models.ViewModels;
 using LorreRel.RWSFilters;
 using LorreRel.RWSHelperRepository;
 

@@ -30,6 +30,9 @@ using LorreRel;
 using Microsoft.Extensions.Logging;
 using LorreRel.Constants;
 using LorreRel.RWSModels;
+using TargetFile = Rws.LanguageCloud.Sdk.TargetFile;
+using Language = Rws.LanguageCloud.Sdk.Language;
+using RWSProjectDetails = LorreRel.RWSEntity.RWSProjectDetails;
 
 namespace LorreRel.Controllers
 {

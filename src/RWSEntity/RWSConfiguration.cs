@@ -5,7 +5,7 @@
  * pattern. Members marked NotMapped exist only for the form and are never stored.
  */
 using LorreRel.RWSModels;
-using LorreRel.RWSModels.RWSConfigurationModel;
+using static LorreRel.RWSModels.RWSConfigurationModel;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

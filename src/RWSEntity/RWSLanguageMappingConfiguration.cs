@@ -4,7 +4,7 @@
  * lists and choices.
  */
 using LorreRel.RWSModels;
-using LorreRel.RWSModels.RWSConfigurationModel;
+using static LorreRel.RWSModels.RWSConfigurationModel;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

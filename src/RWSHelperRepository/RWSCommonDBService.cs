@@ -14,6 +14,7 @@ using LorreRel.RWSDataContext;
 using LorreRel.RWSEntity;
 using LorreRel.RWSModels;
 using LorreRel.RWSModels;
+using RWSProjectDetails = LorreRel.RWSEntity.RWSProjectDetails;
 using LorreRel.Response;
 using System;
 using System.Collections.Generic;
@@ -442,7 +443,7 @@ namespace LorreRel.RWSHelperRepository
             {
                 using (var command = dbContext.Database.GetDbConnection().CreateCommand())
                 {
-                    command.CommandText = "[dbo].[RWS_ErrorLog]";
+                    command.CommandText = "dbo.RWS_ErrorLog";
                     command.CommandType = CommandType.StoredProcedure;
                     command.Parameters.Add(new SqlParameter("@ErrorMessage", ErrorMessage));
                     command.Parameters.Add(new SqlParameter("@ErrorPage", ErrorPage));

@@ -30,8 +30,9 @@ using LorreRel.Constants;
 using LorreRel.ICustomProperty;
 using LorreRel.RWSEntity;
 using LorreRel.RWSModels;
-using LorreRel.RWSModels.RWSConfigurationModel;
+using static LorreRel.RWSModels.RWSConfigurationModel;
 using IContentRepository = EPiServer.IContentRepository;
+using File = System.IO.File;
 
 namespace LorreRel.RWSHelperRepository;
 

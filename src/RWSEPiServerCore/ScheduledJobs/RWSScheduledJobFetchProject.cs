@@ -34,6 +34,8 @@ using System.Text;
 using RWS.Core.Extension;
 using EPiServer.Cms.Shell;
 using TargetFile = LorreRel.RWSModels.TargetFile;
+using Language = Rws.LanguageCloud.Sdk.Language;
+using RWSProjectDetails = LorreRel.RWSEntity.RWSProjectDetails;
 
 namespace RWSEPiServerCore.ScheduledJobs
 {
@@ -605,7 +607,7 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                     // Passes "page" or "block" as the label according to the created branch type.
                     // Its result becomes this method's result.
-                    return targetBlockOrPage is PageData ? TranslateAndSavePage(targetPageId, tgtCulture, translatedArticleNodeValues, saveAction, culture, blockOrPageContentReference, targetBlockOrPage, "page") : TranslateAndSavePage(targetPageId, tgtCulture, translatedArticleNodeValues, saveAction, culture, blockOrPageContentReference, targetBlockOrPage, "block");
+                    return targetBlockOrPage is PageData ? _RWSCommonMethodService.TranslateAndSavePage(targetPageId, tgtCulture, translatedArticleNodeValues, saveAction, culture, blockOrPageContentReference, targetBlockOrPage, "page") : _RWSCommonMethodService.TranslateAndSavePage(targetPageId, tgtCulture, translatedArticleNodeValues, saveAction, culture, blockOrPageContentReference, targetBlockOrPage, "block");
                 }
 
                 _RWSCommonDBService.RWSLogErrorToDB($"There is no Source page/block available with Id  with the id:{targetPageId},So it is skipped for translation", DataConstant.RWSScheduledTranslatorJob_LorreRelJob, "Translate And Save Method");
