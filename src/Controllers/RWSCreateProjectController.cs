@@ -425,6 +425,7 @@ namespace LorreRel.Controllers
                             Id = item.Parent.Value,
                             Parent = null,
                             Text = parentData.Name,
+                            ItemType = parentData is BlockData ? "Block" : "Page",
                             Items = item.Items
                         });
                     }

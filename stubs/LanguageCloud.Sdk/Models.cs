@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
@@ -24,12 +25,20 @@ namespace Rws.LanguageCloud.Sdk
         {
             foreach (var key in new List<string>(AdditionalProperties.Keys))
             {
-                if (AdditionalProperties[key] is JValue value)
+                if (AdditionalProperties[key] is JToken token)
                 {
-                    AdditionalProperties[key] = value.Value;
+                    AdditionalProperties[key] = Plain(token);
                 }
             }
         }
+
+        private static object Plain(JToken token) => token switch
+        {
+            JObject o => o.Properties().ToDictionary(p => p.Name, p => Plain(p.Value)),
+            JArray a => a.Select(Plain).ToList(),
+            JValue v => v.Value,
+            _ => token.ToString()
+        };
     }
 
     public class Language : ExtensibleModel
