@@ -17,6 +17,6 @@ if ! su postgres -c "psql -tAc \"SELECT 1 FROM pg_database WHERE datname = '$db'
   su postgres -c "createdb '$db'"
 fi
 for script in "$here"/0*.sql; do
-  su postgres -c "psql -q -v ON_ERROR_STOP=1 -d '$db' -f '$script'" >/dev/null
+  su postgres -c "PGOPTIONS='--client-min-messages=warning' psql -q -v ON_ERROR_STOP=1 -d '$db' -f '$script'" >/dev/null
 done
 echo "database $db ready"
