@@ -435,7 +435,7 @@ namespace LorreRel.RWSHelperRepository
 
         /// <summary>
         /// Every catch block in this class calls this method with stack trace and message joined by
-        /// a comma. It runs the [dbo].[RWS_ErrorLog] procedure and returns ExecuteNonQuery's count.
+        /// a comma. It runs the dbo.RWS_ErrorLog procedure and returns ExecuteNonQuery's count.
         /// </summary>
         public int RWSLogErrorToDB(string ErrorMessage, string ErrorPage, string ErrorMethod)
         {
