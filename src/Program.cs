@@ -17,7 +17,6 @@ LorreRel.Constants.ApiEndpointConstant.Configure(builder.Configuration);
 
 builder.Services.AddCmsStandIn();
 builder.Services.AddTranslatorServices();
-builder.Services.AddControllersWithViews();
 builder.Services.AddAuthorization();
 
 var app = builder.Build();

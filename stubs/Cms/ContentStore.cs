@@ -119,7 +119,6 @@ namespace EPiServer
             content.ContentLink = new ContentReference(item.Id);
             content.ParentLink = new ContentReference(item.Parent ?? 0);
             content.Language = new CultureInfo(languageId);
-            content.Status = branch.Status;
             if (content is not PageData)
             {
                 content.Name = branch.Name;

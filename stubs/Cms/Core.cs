@@ -51,7 +51,6 @@ namespace EPiServer.Core
         public ContentReference ParentLink { get; set; } = ContentReference.EmptyReference;
         public int ContentTypeID { get; set; }
         public CultureInfo Language { get; set; }
-        public string Status { get; set; }
         public PropertyDataCollection Property { get; } = new PropertyDataCollection();
 
         public virtual string Name

@@ -56,12 +56,10 @@ namespace Rws.LanguageCloud.Sdk
     public class Location : ExtensibleModel
     {
         public string Id { get; set; }
-        public string Name { get; set; }
     }
 
     public class User : ExtensibleModel
     {
-        public string Id { get; set; }
         public Location Location { get; set; }
     }
 
@@ -97,8 +95,6 @@ namespace Rws.LanguageCloud.Sdk
     {
         public string Id { get; set; }
         public string Name { get; set; }
-        public ICollection<LanguageDirection> LanguageDirections { get; set; }
-        public Location Location { get; set; }
     }
 
     public class ListResponse<T>
