@@ -50,13 +50,22 @@ app.MapPost("/projects/{id}/deliver", (string id, string language) =>
     {
         return Error(404, "Project not found");
     }
-    foreach (var file in project.TargetFiles.Where(f => language == null || f.LanguageDirection.TargetLanguage.LanguageCode == language))
+    var files = project.TargetFiles.Where(f => language == null || f.LanguageDirection.TargetLanguage.LanguageCode == language).ToList();
+    if (language != null && files.Count == 0)
+    {
+        return Error(404, $"The project has no target file in {language}");
+    }
+    foreach (var file in files)
     {
         file.Content = Translate(project.SourceFiles.First(s => s.Id == file.SourceId).Content, file.LanguageDirection.TargetLanguage.LanguageCode);
         file.Status = "finished";
         file.LatestVersion = new Ver("v-" + file.Id);
     }
-    project.CustomerStatus = project.TargetFiles.All(f => f.Status == "finished") ? "forDownload" : "partialDownload";
+    var finished = project.TargetFiles.Count(f => f.Status == "finished");
+    if (finished > 0)
+    {
+        project.CustomerStatus = finished == project.TargetFiles.Count ? "forDownload" : "partialDownload";
+    }
     return Results.Json(project);
 });
 

@@ -1,5 +1,5 @@
 /*
- * J17-J20: the debug page's paged lists, the file list with its downloads, and the error log that
+ * The debug page's paged lists, the file list with its downloads, and the error log that
  * the exception filter and the services write.
  */
 using System.IO.Compression;
@@ -55,6 +55,10 @@ public class DebugAndFileListTests
         var page = await _site.GetAsync("/RWSFileList/Index");
         var links = Regex.Matches(page, "href='(/RWSFileList/download/[^']+/upload)'").Select(m => m.Groups[1].Value).ToList();
         Assert.Equal(3, links.Count);
+        var panel = page.Substring(page.IndexOf("<div id=\"uploadFiles\">"));
+        var depth = 0;
+        var panelEnd = Regex.Matches(panel, "</?div").First(tag => (depth += tag.Value == "<div" ? 1 : -1) == 0).Index;
+        Assert.Equal(3, Regex.Matches(panel.Substring(0, panelEnd), "/RWSFileList/download/").Count); // every link inside its tab
         Assert.Contains("<articles>", await _site.GetAsync(links[0]));
 
         var zip = new ZipArchive(await _site.Client.GetStreamAsync("/RWSFileList/downloadzip/upload"));
