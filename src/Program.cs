@@ -13,7 +13,7 @@ var builder = WebApplication.CreateBuilder(args);
 RWSLoggerExtension.ConfigureSeriLogger(builder.Configuration);
 builder.Logging.ClearProviders().AddSerilog();
 Rws.LanguageCloud.Sdk.LanguageCloudClientProvider.BaseUrl = builder.Configuration["LanguageCloud:BaseUrl"];
-LorreRel.Constants.ApiEndpointConstant.Configure(builder.Configuration);
+LorreRel.Constants.ApiEndpointConstant.Auth0Url = builder.Configuration["LanguageCloud:Auth0Url"] ?? LorreRel.Constants.ApiEndpointConstant.Auth0Url;
 
 builder.Services.AddCmsStandIn();
 builder.Services.AddTranslatorServices();

@@ -1,6 +1,6 @@
 /*
- * Holds the relative API paths, field selections and fixed identity URLs used to call the
- * translation service.
+ * Holds the relative API paths, field selections and identity URLs used to call the
+ * translation service; Program.cs points Auth0Url at the LanguageCloud:Auth0Url setting.
  */
 namespace LorreRel.Constants
 {
@@ -26,13 +26,7 @@ namespace LorreRel.Constants
         /// Unlike the relative entries above, these are absolute URLs.
         /// </summary>
         public static readonly string AudienceURL = "https://api.sdl.com";
-        public static string Auth0Url { get; private set; } = "https://sdl-prod.eu.auth0.com/oauth/token";
-
-        /// <summary>
-        /// Points Auth0Url at the LanguageCloud:Auth0Url setting where one is given.
-        /// </summary>
-        public static void Configure(Microsoft.Extensions.Configuration.IConfiguration configuration)
-            => Auth0Url = configuration["LanguageCloud:Auth0Url"] ?? Auth0Url;
+        public static string Auth0Url = "https://sdl-prod.eu.auth0.com/oauth/token";
 
 
 

@@ -51,10 +51,6 @@ namespace LorreRel.Constants
 
         public static readonly string XHtmlString = "XhtmlString";
         /// <summary>
-        /// The `1 suffix is how .NET names a generic type with one type parameter, so these match
-        /// PropertyBlock&lt;T&gt; and PropertyCollection&lt;T&gt; by Type.Name.
-        /// </summary>
-        /// <summary>
         /// Validation message of a project name; a const, as an attribute argument needs one.
         /// </summary>
         public const string ProjectNameInvalidConstant = "Project name cannot contain the following characters: '\\ / : * ? \" ' < > |'";
@@ -64,6 +60,10 @@ namespace LorreRel.Constants
         /// </summary>
         public static readonly string RWSScheduledTranslatorJob_LorreRelJob = "LorreRelJob";
 
+        /// <summary>
+        /// The `1 suffix is how .NET names a generic type with one type parameter, so these match
+        /// PropertyBlock&lt;T&gt; and PropertyCollection&lt;T&gt; by Type.Name.
+        /// </summary>
         public static readonly string[] RWSCustomPropertyTypesList = new string[] { "PropertyBlock`1", "PropertyCollection`1" };
     }
 }

@@ -13,7 +13,7 @@ if ! pg_lsclusters -h | grep -q online; then
 fi
 for _ in $(seq 1 30); do su postgres -c "pg_isready -q -h 127.0.0.1" && break; sleep 1; done
 su postgres -c "psql -q -c \"ALTER USER postgres PASSWORD 'postgres'\"" >/dev/null
-if ! su postgres -c "psql -tAc \"SELECT 1 FROM pg_database WHERE datname = '$db'\"" | grep -q 1; then
+if ! echo "SELECT 1 FROM pg_database WHERE datname = :'db'" | su postgres -c "psql -tA -v db='$db'" | grep -q 1; then
   su postgres -c "createdb '$db'"
 fi
 for script in "$here"/0*.sql; do

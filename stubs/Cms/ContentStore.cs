@@ -76,7 +76,6 @@ namespace EPiServer
                     property.Value = null;
                 }
                 content.ContentLink = contentLink;
-                content.ParentLink = new ContentReference(item.Parent ?? 0);
                 content.Language = language;
                 return (T)(object)content;
             }
@@ -117,7 +116,6 @@ namespace EPiServer
         {
             var content = ContentTypes.Create(ContentTypes.GetContentType(item.Type), branch.Values);
             content.ContentLink = new ContentReference(item.Id);
-            content.ParentLink = new ContentReference(item.Parent ?? 0);
             content.Language = new CultureInfo(languageId);
             if (content is not PageData)
             {
@@ -158,8 +156,6 @@ namespace EPiServer.DataAccess
     public enum SaveAction
     {
         Default = 0,
-        Save = 1,
-        CheckIn = 2,
         Publish = 4,
         ForceNewVersion = 0x100,
         ForceCurrentVersion = 0x200

@@ -20,22 +20,21 @@ namespace EPiServer.Core
     {
         private static readonly ProxyGenerator Generator = new ProxyGenerator();
 
-        /// <summary>Property definition types: (id, name, property data class).</summary>
+        /// <summary>Property definition types: (id, property data class).</summary>
         public static readonly IReadOnlyList<PropertyDefinitionType> DefinitionTypes = new List<PropertyDefinitionType>
         {
-            new(1, "Boolean", typeof(PropertyBoolean)),
-            new(2, "Number", typeof(PropertyNumber)),
-            new(3, "Date", typeof(PropertyDate)),
-            new(4, "String", typeof(PropertyString)),
-            new(5, "LongString", typeof(PropertyLongString)),
-            new(6, "XhtmlString", typeof(PropertyXhtmlString)),
-            new(7, "ContentArea", typeof(PropertyContentArea)),
-            new(8, "StringList", typeof(PropertyStringList)),
-            new(9, "LinkCollection", typeof(PropertyLinkCollection)),
-            new(10, "XhtmlStringList", typeof(PropertyCollection<XhtmlString>)),
-            new(11, "LinkDataCollection", typeof(PropertyLinkDataCollection)),
-            new(12, "TeaserBlock", typeof(PropertyBlock<TeaserBlock>)),
-            new(13, "ListItemBlockList", typeof(PropertyCollection<ListItemBlock>)),
+            new(1, typeof(PropertyBoolean)),
+            new(2, typeof(PropertyNumber)),
+            new(4, typeof(PropertyString)),
+            new(5, typeof(PropertyLongString)),
+            new(6, typeof(PropertyXhtmlString)),
+            new(7, typeof(PropertyContentArea)),
+            new(8, typeof(PropertyStringList)),
+            new(9, typeof(PropertyLinkCollection)),
+            new(10, typeof(PropertyCollection<XhtmlString>)),
+            new(11, typeof(PropertyLinkDataCollection)),
+            new(12, typeof(PropertyBlock<TeaserBlock>)),
+            new(13, typeof(PropertyCollection<ListItemBlock>)),
         };
 
         /// <summary>Content types: the id is the position in this list plus one.</summary>
@@ -56,7 +55,7 @@ namespace EPiServer.Core
             var index = 0;
             if (typeof(PageData).IsAssignableFrom(contentType))
             {
-                yield return new PropertyDefinition(typeId * 100, "PageName", DefinitionTypes[3], true);
+                yield return new PropertyDefinition(typeId * 100, "PageName", DefinitionTypes.First(d => d.PropertyClass == typeof(PropertyString)), true);
             }
             foreach (var property in contentType.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
             {
@@ -84,7 +83,6 @@ namespace EPiServer.Core
             }
             return type == typeof(bool) ? typeof(PropertyBoolean)
                 : type == typeof(int) ? typeof(PropertyNumber)
-                : type == typeof(DateTime) ? typeof(PropertyDate)
                 : type == typeof(XhtmlString) ? typeof(PropertyXhtmlString)
                 : type == typeof(ContentArea) ? typeof(PropertyContentArea)
                 : type == typeof(IList<string>) ? typeof(PropertyStringList)
@@ -148,15 +146,13 @@ namespace EPiServer.DataAbstraction
 {
     public class PropertyDefinitionType
     {
-        public PropertyDefinitionType(int id, string name, Type propertyClass)
+        public PropertyDefinitionType(int id, Type propertyClass)
         {
             ID = id;
-            Name = name;
             PropertyClass = propertyClass;
         }
 
         public int ID { get; }
-        public string Name { get; }
         public Type PropertyClass { get; }
     }
 

@@ -36,7 +36,6 @@ namespace EPiServer.Core
     public interface IContent
     {
         ContentReference ContentLink { get; set; }
-        ContentReference ParentLink { get; set; }
         string Name { get; set; }
         int ContentTypeID { get; set; }
         PropertyDataCollection Property { get; }
@@ -48,7 +47,6 @@ namespace EPiServer.Core
         private string _name;
 
         public ContentReference ContentLink { get; set; } = ContentReference.EmptyReference;
-        public ContentReference ParentLink { get; set; } = ContentReference.EmptyReference;
         public int ContentTypeID { get; set; }
         public CultureInfo Language { get; set; }
         public PropertyDataCollection Property { get; } = new PropertyDataCollection();
@@ -109,14 +107,10 @@ namespace EPiServer.Core
             get
             {
                 var fragments = new StringFragmentCollection();
-                var position = 0;
                 foreach (Match match in BlockPattern.Matches(_html))
                 {
-                    fragments.Add(new StaticFragment(_html.Substring(position, match.Index - position)));
-                    fragments.Add(new ContentFragment(new ContentReference(int.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture)), match.Value));
-                    position = match.Index + match.Length;
+                    fragments.Add(new ContentFragment(new ContentReference(int.Parse(match.Groups[1].Value, CultureInfo.InvariantCulture))));
                 }
-                fragments.Add(new StaticFragment(_html.Substring(position)));
                 return fragments;
             }
         }
@@ -138,27 +132,13 @@ namespace EPiServer.Core
 
 namespace EPiServer.Core.Html.StringParsing
 {
-    public interface IStringFragment
-    {
-        string InternalFormat { get; }
-    }
-
-    public class StaticFragment : IStringFragment
-    {
-        public StaticFragment(string text) => InternalFormat = text;
-        public string InternalFormat { get; }
-    }
+    public interface IStringFragment { }
 
     public class ContentFragment : IStringFragment
     {
-        public ContentFragment(EPiServer.Core.ContentReference contentLink, string html)
-        {
-            ContentLink = contentLink;
-            InternalFormat = html;
-        }
+        public ContentFragment(EPiServer.Core.ContentReference contentLink) => ContentLink = contentLink;
 
         public EPiServer.Core.ContentReference ContentLink { get; }
-        public string InternalFormat { get; }
     }
 
     public class StringFragmentCollection : List<IStringFragment> { }
@@ -174,7 +154,6 @@ namespace EPiServer.SpecializedProperties
 {
     public class LinkItem
     {
-        public string Href { get; set; }
         public string Title { get; set; }
         public string Text { get; set; }
     }
@@ -186,7 +165,6 @@ namespace Geta.Optimizely.GenericLinks
 {
     public class LinkData
     {
-        public string Href { get; set; }
         public string Title { get; set; }
         public string Text { get; set; }
     }

@@ -45,7 +45,6 @@ namespace EPiServer.Core
     public class PropertyLongString : PropertyData<string> { }
     public class PropertyBoolean : PropertyData<bool> { }
     public class PropertyNumber : PropertyData<int> { }
-    public class PropertyDate : PropertyData<DateTime> { }
     public class PropertyLinkCollection : PropertyData<LinkItemCollection> { }
     public class PropertyLinkDataCollection : PropertyData<LinkDataCollection> { }
 

@@ -68,8 +68,7 @@ namespace Rws.LanguageCloud.Sdk
     {
         Created,
         InProgress,
-        Completed,
-        Archived
+        Completed
     }
 
     public class ObjectId : ExtensibleModel
@@ -124,18 +123,13 @@ namespace Rws.LanguageCloud.Sdk
     public class TargetFile : ExtensibleModel
     {
         public string Id { get; set; }
-        public string Name { get; set; }
         [JsonConverter(typeof(StringEnumConverter))]
         public TargetFileStatus Status { get; set; }
         public LanguageDirection LanguageDirection { get; set; }
         public FileVersion LatestVersion { get; set; }
     }
 
-    public class SourceFile : ExtensibleModel
-    {
-        public string Id { get; set; }
-        public string Name { get; set; }
-    }
+    public class SourceFile : ExtensibleModel { }
 
     public class ObjectIdRequest
     {
@@ -171,15 +165,13 @@ namespace Rws.LanguageCloud.Sdk
     [JsonConverter(typeof(StringEnumConverter), typeof(Newtonsoft.Json.Serialization.CamelCaseNamingStrategy))]
     public enum SourceFileRequestRole
     {
-        Translate,
-        Reference
+        Translate
     }
 
     [JsonConverter(typeof(StringEnumConverter))]
     public enum SourceFileRequestType
     {
-        @default,
-        bcm
+        @default
     }
 
     public class SourceFileRequest
@@ -193,9 +185,6 @@ namespace Rws.LanguageCloud.Sdk
     [JsonConverter(typeof(StringEnumConverter), typeof(Newtonsoft.Json.Serialization.CamelCaseNamingStrategy))]
     public enum LocationStrategy
     {
-        Location,
-        Lineage,
-        Bloodline,
         Recursive
     }
 
@@ -213,7 +202,7 @@ namespace Rws.LanguageCloud.Sdk
         public string ContentType { get; }
     }
 
-    public class FileResponse : IDisposable
+    public class FileResponse
     {
         public FileResponse(int statusCode, Stream stream)
         {
@@ -223,17 +212,10 @@ namespace Rws.LanguageCloud.Sdk
 
         public int StatusCode { get; }
         public Stream Stream { get; }
-
-        public void Dispose() => Stream?.Dispose();
     }
 
     public class ApiException : Exception
     {
-        public ApiException(int statusCode, string response) : base($"HTTP {statusCode}: {response}")
-        {
-            StatusCode = statusCode;
-        }
-
-        public int StatusCode { get; }
+        public ApiException(int statusCode, string response) : base($"HTTP {statusCode}: {response}") { }
     }
 }

@@ -213,7 +213,7 @@ record Loc(string Id, string Name);
 record Ver(string Id);
 record Template(string Id, string Name, Dir[] LanguageDirections, Loc Location);
 record SourceItem(string Id, string Name, string Content);
-record ProjectRequest(string Name, string Description, DateTime? DueBy, Template ProjectTemplate, List<Dir> LanguageDirections, string Location);
+record ProjectRequest(string Name, string Description, DateTime? DueBy, Template ProjectTemplate, List<Dir> LanguageDirections);
 
 class Proj
 {

@@ -1,6 +1,6 @@
 /*
- * J1-J4, J6 and J20: the CMS shell's menu, the configuration page with its checks, and the user
- * access rights that make it read-only.
+ * The site's start and the CMS shell's menu, the configuration page with its checks and its save,
+ * the user access rights that make it read-only, and the error log the services write.
  */
 using LorreRel;
 using Xunit;

@@ -1,5 +1,5 @@
 /*
- * J5 and J8: the language mapping page, and the project option languages it filters.
+ * The language mapping page, and the source and target languages of a project option that it filters.
  */
 using Xunit;
 
@@ -45,6 +45,8 @@ public class LanguageMappingTests
     {
         await _site.SaveConfigurationAsync(propertyTypes: new[] { 4 });
         await _site.SaveLanguageMappingAsync();
+        TestSite.Execute(@"INSERT INTO ""RWSLanguageMappingConfigurations"" (""ConfigurationRefId"", ""EpiLanguageCode"", ""RWSLanguageCode"", ""IsActive"", ""CreatedDate"", ""ModifiedDate"")
+                           VALUES (1, 'fi', 'fr-FR', true, now(), now())"); // fi is a disabled CMS language
 
         var languages = await _site.GetAsync("/RWSCreateProject/RWSNewProjects/GetSourceTargetLanguage?item=tpl-1%7Cloc-1");
 

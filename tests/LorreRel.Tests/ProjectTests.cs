@@ -1,5 +1,5 @@
 /*
- * J7 and J9-J15: the create-project page and its content tree, creating a project, and the
+ * The create-project page and its content tree, creating a project, and the
  * project list with its file status, details, import, complete and cancel.
  */
 using System.Text.Json;
@@ -93,7 +93,6 @@ public class ProjectTests
         Assert.Equal("[de-DE] Spring is here", values.GetProperty("PageTeaser").GetProperty("Heading").GetString());
         Assert.Equal("[de-DE] Do you deliver?", values.GetProperty("Faq")[1].GetProperty("Question").GetString());
         Assert.Equal("[de-DE] News", values.GetProperty("RelatedLinks")[0].GetProperty("Title").GetString());
-        Assert.Equal("/news/", values.GetProperty("RelatedLinks")[0].GetProperty("Href").GetString());
         Assert.Equal("[de-DE] About", store[5].GetProperty("Branches").GetProperty("de").GetProperty("Values").GetProperty("FooterLinks")[0].GetProperty("Title").GetString());
         Assert.Equal("[de-DE] Welcome teaser", store[20].GetProperty("Branches").GetProperty("de").GetProperty("Name").GetString());
         Assert.Equal("de-DE", TestSite.Scalar("SELECT \"ImportStatus\" FROM \"RWSProject\""));

@@ -1,5 +1,5 @@
 /*
- * J16: the import job LorreRelJob, started from the CMS shell's scheduled-jobs page.
+ * The import job LorreRelJob, started from the CMS shell's scheduled-jobs page.
  */
 using System.Net;
 using System.Text.RegularExpressions;

@@ -60,13 +60,20 @@ public class TestSite : WebApplicationFactory<Program>
     /// <summary>Runs SQL through the site's own database context, as the site connects.</summary>
     public static void Execute(string sql) => Scalar(sql);
 
-    public static object Scalar(string sql)
+    public static object Scalar(string sql, string name = null)
     {
         using var scope = Current.Services.CreateScope();
         var connection = scope.ServiceProvider.GetRequiredService<RWSDBContext>().Database.GetDbConnection();
         connection.Open();
         using var command = connection.CreateCommand();
         command.CommandText = sql;
+        if (name != null)
+        {
+            var parameter = command.CreateParameter();
+            parameter.ParameterName = "name";
+            parameter.Value = name;
+            command.Parameters.Add(parameter);
+        }
         return command.ExecuteScalar();
     }
 
@@ -113,7 +120,7 @@ public class TestSite : WebApplicationFactory<Program>
     /// <summary>A child page (8) and a block on the start page (20).</summary>
     public const string SpringItems = "[{\"id\":8,\"parent\":7,\"text\":\"Spring collection\",\"itemType\":\"Page\"},{\"id\":20,\"parent\":5,\"text\":\"Welcome teaser(B)\",\"itemType\":\"Block\"}]";
 
-    public static string ProjectId(string name) => (string)Scalar($"SELECT \"ProjectCreationId\" FROM \"RWSProject\" WHERE \"ProjectName\" = '{name}'");
+    public static string ProjectId(string name) => (string)Scalar("SELECT \"ProjectCreationId\" FROM \"RWSProject\" WHERE \"ProjectName\" = @name", name);
 
     /// <summary>The service stand-in's delivery step.</summary>
     public static async Task DeliverAsync(string projectId, string language = null)
