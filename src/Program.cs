@@ -17,10 +17,8 @@ LorreRel.Constants.ApiEndpointConstant.Auth0Url = builder.Configuration["Languag
 
 builder.Services.AddCmsStandIn();
 builder.Services.AddTranslatorServices();
-builder.Services.AddAuthorization();
 
 var app = builder.Build();
-app.UseStaticFiles();
 var npmFiles = Path.Combine(app.Environment.ContentRootPath, "node_modules");
 if (Directory.Exists(npmFiles))
 {

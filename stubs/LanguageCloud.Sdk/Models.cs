@@ -182,7 +182,6 @@ namespace Rws.LanguageCloud.Sdk
         public string Language { get; set; }
     }
 
-    [JsonConverter(typeof(StringEnumConverter), typeof(Newtonsoft.Json.Serialization.CamelCaseNamingStrategy))]
     public enum LocationStrategy
     {
         Recursive
