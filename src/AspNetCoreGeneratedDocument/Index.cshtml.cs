@@ -476,6 +476,9 @@ WriteLiteral("\r\n                        <div class=\"col-md-9\">\r\n          
                        // Calls validateProjectName on every input event, so the character filter
                        // runs on each keystroke or paste.
                        Write(Html.TextBoxFor(m => m.ProjectName, new { @class = "form-control", @oninput = "validateProjectName(this)" }));
+WriteLiteral("\r\n                            <span id=\"invalidCharactersMessage\" class=\"text-danger\" style=\"display:none\">");
+Write(LorreRel.Constants.DataConstant.ProjectNameInvalidConstant);
+WriteLiteral("</span>");
 
 #line default
 #line hidden
@@ -1151,12 +1154,12 @@ WriteLiteral(@");
                 var p;
 
                 while ((p = text.toUpperCase().indexOf(term, q)) >= 0) {
-                    html += text.substring(q, p) + '<span class=""highlight"">' + text.substr(p, tlen) + '</span>';
+                    html += kendo.htmlEncode(text.substring(q, p)) + '<span class=""highlight"">' + kendo.htmlEncode(text.substr(p, tlen)) + '</span>';
                     q = p + tlen;
                 }
 
                 if (q > 0) {
-                    html += text.substring(q);
+                    html += kendo.htmlEncode(text.substring(q));
                     $(this).html(html);
 
                     $(this).parentsUntil('.k-treeview').filter('.k-item').each(function (index, element) {
@@ -1250,11 +1253,12 @@ WriteLiteral(@"value to current date and time
 
 <script type=""text/javascript"">
     $(document).ready(function () {
-        var disabledMindate = new Date().toISOString().slice(0, 16);
+        var disabledMindate = new Date(Date.now() - new Date().getTimezoneOffset() * 60000).toISOString().slice(0, 16);
         $("".dueDateTextBox"").attr(""min"", disabledMindate);
 
         var currentDate = new Date();
         currentDate.setDate(currentDate.getDate() + 6);
+        currentDate.setMinutes(currentDate.getMinutes() - currentDate.getTimezoneOffset());
         var minDate = currentDate.toISOString().slice(0, 16);
         $("".dueDateTextBox"").val(minDate);
     });
@@ -1267,9 +1271,9 @@ WriteLiteral(@"value to current date and time
 
         $(""#SelectedLanguagesID"").kendoMultiSelect({
             dat");
-// min is set to the current time and the value to six days ahead, both taken from toISOString and
-// so expressed in UTC; slicing to 16 characters leaves the yyyy-MM-ddTHH:mm form the input
-// expects. The full project option list is captured before any filtering so location changes can
+// min is set to the current time and the value to six days ahead, both shifted by the time-zone
+// offset before toISOString so that they stay local time; slicing to 16 characters leaves the
+// yyyy-MM-ddTHH:mm form the input expects. The full project option list is captured before any filtering so location changes can
 // restore options removed earlier. The target multiselect starts empty and disabled.
 WriteLiteral(@"aTextField: ""languageName"",
             dataValueField: ""languageID"",
@@ -1298,8 +1302,8 @@ WriteLiteral(@"aTextField: ""languageName"",
                 $('#hdnSelectedSourceLanguageId').val(value);
            ");
 // Location changes rebuild the project options from the saved full list. The list keeps the empty
-// placeholder and the options whose value ends with the location id, so "7_12" stays for location
-// "12" and "7_13" is dropped. The first option is then selected and change is triggered so the
+// placeholder and the options whose value ends with "|" and the location id, so "7|12" stays for
+// location "12" and "7|2" is dropped. The first option is then selected and change is triggered so the
 // language lists reset.
 WriteLiteral(@"     value ? $("".selectedSourceLanguageSpan"").hide() : $("".selectedSourceLanguageSpan"").show();
             },
@@ -1312,7 +1316,7 @@ WriteLiteral(@"     value ? $("".selectedSourceLanguageSpan"").hide() : $("".sel
                 $('#SelectedProjectOptionId').empty()
                 $('#SelectedProjectOptionId').append(
                     projectOptionList.filter(function () {
-                        return !$(this).val() || $(this).val().endsWith(selectedLocationId)
+                        return !$(this).val() || $(this).val().endsWith('|' + selectedLocationId)
                     })
                 );
 

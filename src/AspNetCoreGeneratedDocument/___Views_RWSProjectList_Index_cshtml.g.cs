@@ -818,6 +818,8 @@ using LorreRel.RWSModels;
             },
             error: function (result) {
                 console.error(result);
+                importBtn.removeAttr(""disabled"");
+                grid.tbody.find("".data-loader"").remove();
                 n.error({
                     title: ""Error"",
                     message: ""Project Import Failed""
@@ -899,10 +901,13 @@ using LorreRel.RWSModels;
                 }
             },
             error:function(){
-
+                notificationElement.data(""kendoNotification"").error({
+                    title: ""Error"",
+                    message: ""Something went wrong. Please try again.""
+                })
 ");
             WriteLiteral(@"            },
-            always:function(){
+            complete:function(){
                 $(""#detailDataLoader"").remove();
             }
         });
@@ -947,6 +952,12 @@ using LorreRel.RWSModels;
                         message: ""Something went wrong. Please try again.""
                     })
                 }
+            },
+            error: function () {
+                n.error({
+                    title: ""Error"",
+                    message: ""Something went wrong. Please try again.""
+                })
             }
         });
     });
@@ -981,6 +992,12 @@ using LorreRel.RWSModels;
                         message: ""Something went wrong. Please try again.""
                     })
                 }
+            },
+            error: function () {
+                n.error({
+                    title: ""Error"",
+                    message: ""Something went wrong. Please try again.""
+                })
             }
         });
     });

@@ -91,7 +91,7 @@ namespace LorreRel.Controllers
                     {
                         model.SelectedList = selectedDistinct.ToList();
                     }
-                    IEnumerable<RWSTblPropertyDefinitionType> unselectedDistinct = AllProperty.Where(c => c.Name != item.PageBlockContentTypeName).DistinctBy(p => p.Name);
+                    IEnumerable<RWSTblPropertyDefinitionType> unselectedDistinct = AllProperty.Where(c => !pageBlockProperty.Any(y => y.PageBlockContentTypeName == c.Name)).DistinctBy(p => p.Name);
                     if (unselectedDistinct != null && unselectedDistinct.Any())
                     {
                         model.UnSelectedList = unselectedDistinct.ToList();
@@ -128,7 +128,13 @@ namespace LorreRel.Controllers
         [Route("[action]")]
         [ValidateAntiForgeryToken]
         public async Task<ActionResult> Index(RWSConfiguration model)
-        {           
+        {
+            var userRoles = _rwsCommonDBService.GetRoleByUserName(PrincipalInfo.CurrentPrincipal.Identity.Name)?.FirstOrDefault();
+            if (!_rwsCommonDBService.GetRoleActionMapping().Where(x => x.ActionId == 2).Any(x => x.RoleName == userRoles?.ToString()))
+            {
+                return RedirectToAction("Index", new RWSStatusMessage { Message = "You have read-only access to the configuration.", Status = false });
+            }
+            RWSConfiguration existingConfiguration = null;
             try
             {
                 List<RWSTblPropertyDefinitionType> AllProperty = _rwsCommonDBService.GettblPropertiesDefinationType();
@@ -136,7 +142,6 @@ namespace LorreRel.Controllers
               
                 if (ModelState.IsValid)
                 {
-                    RWSConfiguration existingConfiguration = null;
                     if (_applicationContext?.Configuration != null)
                     {
                         existingConfiguration = new RWSConfiguration
@@ -242,8 +247,12 @@ namespace LorreRel.Controllers
                 var exception = "LorreRel:" + ex.Message;
                 _rwsCommonDBService.RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, "RWSConfigurationController", "Post Action");
                 _logger.LogError(exception, Array.Empty<object>());
+                if (_applicationContext.Configuration == model)
+                {
+                    _applicationContext.Configuration = existingConfiguration;
+                }
                 ViewData["Error"] = string.IsNullOrEmpty(ex.Message) ? "Something went wrong!!  Please Contact with your System Administrator" : ex.Message;
-                return RedirectToAction("Index", new RWSStatusMessage { Message = ex.Message, Status = false });
+                return RedirectToAction("Index", new RWSStatusMessage { Message = ViewData["Error"].ToString(), Status = false });
             }
         }
 

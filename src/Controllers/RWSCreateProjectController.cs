@@ -92,9 +92,14 @@ namespace LorreRel.Controllers
             if (cloudToken != null && cloudToken.Status)
             {
                 // The user profile is read only to take its location.id, which scopes the project
-                // option request that follows; the error output of this call is overwritten by the
-                // next one.
-                JObject profile = JObject.Parse(_rwsMantraApiService.GetLanguageCloudService(ApiEndpointConstant.SelfUserDetails, cloudToken.Message, out error));
+                // option request that follows; its error is shown like that request's.
+                var profileResponse = _rwsMantraApiService.GetLanguageCloudService(ApiEndpointConstant.SelfUserDetails, cloudToken.Message, out error);
+                if (!string.IsNullOrEmpty(error))
+                {
+                    ViewData["Error"] = ((dynamic)JObject.Parse(error)).Message;
+                    return View(model);
+                }
+                JObject profile = JObject.Parse(profileResponse);
                 projectOptions = _rwsMantraApiService.GetLanguageCloudService($"{ApiEndpointConstant.ProjectOptions}&location={profile.SelectToken("location.id")}&locationStrategy=lineage", cloudToken.Message, out error);
                 if (!string.IsNullOrEmpty(error))
                 {
@@ -444,6 +449,10 @@ namespace LorreRel.Controllers
         {
             string error = string.Empty;
             RWSStatusMessage cloudToken = _rwsMantraApiService.GetAuthorizeToken().Result;
+            if (!cloudToken.Status)
+            {
+                return Json(new { data = cloudToken.Message });
+            }
 
             // This request carries no location parameter, unlike the one in Index.
             var languageOptions = _rwsMantraApiService.GetLanguageCloudService(ApiEndpointConstant.ProjectOptions, cloudToken.Message, out error);            
@@ -473,7 +482,7 @@ namespace LorreRel.Controllers
                     ? configurations.Where(x =>
                         allowedLanguages.Any(y => y.LanguageID == x.EpiLanguageCode)
                     ).ToList()
-                    : null;
+                    : new List<RWSLanguageMappingConfiguration>();
 
                     foreach (var languageDirection in projectOption.LanguageDirections)
                     {

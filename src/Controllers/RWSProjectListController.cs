@@ -172,7 +172,7 @@ namespace LorreRel.Controllers
                         ProjectId = projectResponse.Id,
                         ProjectCreationDate = projectResponse.CreatedAt ?? DateTime.Now,
                         ProjectName = projectResponse.Name,
-                        ProjectDelivered = projectResponse.CreatedAt ?? DateTime.Now,
+                        ProjectDelivered = projectResponse.DeliveredBy ?? DateTime.Now,
                         ProjectDueDate = projectResponse.DueBy ?? DateTime.Now,
                         ProjectOption = dictinaryOption?.Name,
                         StatusText = RWSCustomerStatusMap.CustomerStatusMap.ContainsKey(projectResponse.AdditionalProperties["customerStatus"].ToString()) ? RWSCustomerStatusMap.CustomerStatusMap[projectResponse.AdditionalProperties["customerStatus"].ToString()] : projectResponse.AdditionalProperties["customerStatus"].ToString(),
@@ -405,8 +405,9 @@ namespace LorreRel.Controllers
                                     var pageContentTarget = pageLinkElement.FirstChild;
                                     // Field values are collected only when the page id matches a
                                     // stored TargetPages value without regard to case. Otherwise
-                                    // translations stays empty when passed on below.
-                                    if (dbProjectDetails.FirstOrDefault(pd => pd.TargetPages.ToString().Equals(pageCounted, StringComparison.OrdinalIgnoreCase))!=null)
+                                    // nothing is saved and the file counts as failed below.
+                                    var isTargetPage = dbProjectDetails.FirstOrDefault(pd => pd.TargetPages.ToString().Equals(pageCounted, StringComparison.OrdinalIgnoreCase)) != null;
+                                    if (isTargetPage)
                                     {
                                         XmlElement contentProps = (XmlElement)pageContentTarget;
                                         if (contentProps.Name.Trim().Equals("fields", StringComparison.OrdinalIgnoreCase))
@@ -425,7 +426,7 @@ namespace LorreRel.Controllers
                                     // for page 1234. A non-numeric value makes Convert.ToInt32
                                     // throw into the inner catch. The source language comes from
                                     // the file's own language direction.
-                                    if (_rwsCommonMethodService.TranslateAndSave(Convert.ToInt32(pageCounted), targetFile.LanguageDirection.SourceLanguage.LanguageCode, projectLanguage, translations))
+                                    if (isTargetPage && _rwsCommonMethodService.TranslateAndSave(Convert.ToInt32(pageCounted), targetFile.LanguageDirection.SourceLanguage.LanguageCode, projectLanguage, translations))
                                     {
                                         // One saved page is enough to mark its whole language as
                                         // imported in the returned object.
@@ -452,6 +453,7 @@ namespace LorreRel.Controllers
                                     // file and project ids, and the file is skipped.
                                     var message = $"XML content of file with Id : " + targetFile.Id + " having Project Id : " + rwsProject.ProjectId + " and Project Name:" + rwsProject.ProjectName + " is not correct";
                                     _rwsCommonDBService.RWSLogErrorToDB(message, "xml content error", "LorreRelJob");
+                                    status = false;
                                 }
                             }
                         }
@@ -460,7 +462,7 @@ namespace LorreRel.Controllers
                     {
                         _logger.LogError($"LorreRel, RWS Message :  The project id:{rwsProject.ProjectId} and Name:{rwsProject.ProjectName} is skipped for translation ");
                         _rwsCommonDBService.RWSLogErrorToDB($"LorreRel, RWS Message :  The project id:{rwsProject.ProjectId} and Name:{rwsProject.ProjectName} is skipped for translation {"" +
-                            $".The Reason for skipping Translation ,Project Status:{project.Status},Project Details :{(project==null?"Null":"Not Null")},Project DetailsList from DB :{(dbProjectDetails==null?"Null":"Not Null")},Token Status :{ephraseApiToken.Status}"}", "LorreRelJob", "LorreRelJob");
+                            $".The Reason for skipping Translation ,Project Status:{project?.Status},Project Details :{(project==null?"Null":"Not Null")},Project DetailsList from DB :{(dbProjectDetails==null?"Null":"Not Null")},Token Status :{ephraseApiToken.Status}"}", "LorreRelJob", "LorreRelJob");
                         return LangImportStatusCollection.ToString();
                     }
                     // Both branches return the same object. Only the logged summary differs
@@ -516,8 +518,9 @@ namespace LorreRel.Controllers
                 project.AdditionalProperties.Add("importStatus", dbProject.ImportStatus);
                 return Json(project);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                _rwsCommonDBService.RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, "RWSProjectListController", "GetProjectDetails");
                 return null;
             }
         }

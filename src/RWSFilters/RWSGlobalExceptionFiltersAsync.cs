@@ -1,6 +1,6 @@
 /*
- * Async MVC exception filter that, for every exception, sets a JSON result whose body carries 500
- * and the full exception text.
+ * Async MVC exception filter that, for every exception, sets a JSON result with status 500 whose
+ * body carries 500 and the exception message.
  */
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
@@ -20,9 +20,9 @@ namespace LorreRel.RWSFilters
             RWSErrorDetails _errorDetails = new RWSErrorDetails
 			{
 				StatusCode = 500,
-				Message = $"Something went wrong! Internal Server Error-{context.Exception}"
+				Message = $"Something went wrong! Internal Server Error-{context.Exception.Message}"
 			};
-			context.Result = new JsonResult(_errorDetails);
+			context.Result = new JsonResult(_errorDetails) { StatusCode = 500 };
 			return Task.CompletedTask;
 		}
 	}

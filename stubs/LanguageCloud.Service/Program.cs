@@ -65,6 +65,7 @@ app.MapPost("/projects/{id}/deliver", (string id, string language) =>
     if (finished > 0)
     {
         project.CustomerStatus = finished == project.TargetFiles.Count ? "forDownload" : "partialDownload";
+        project.DeliveredBy = DateTime.UtcNow;
     }
     return Results.Json(project);
 });
@@ -224,6 +225,7 @@ class Proj
     public string CustomerStatus { get; set; } = "preparing";
     public DateTime CreatedAt { get; set; }
     public DateTime? DueBy { get; set; }
+    public DateTime? DeliveredBy { get; set; }
     public object ProjectTemplate { get; set; }
     public Loc Location { get; set; }
     public List<Dir> LanguageDirections { get; set; }

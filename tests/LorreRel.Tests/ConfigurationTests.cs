@@ -79,6 +79,8 @@ public class ConfigurationTests
         Assert.Contains("Role Access Rights Saved Successfully", await _site.PostFormAsync("/RWSUserAccess/Index", Rights(false)));
         Assert.Equal(2L, TestSite.Scalar("SELECT count(*) FROM RWSRoleActionMapping"));
         Assert.Contains("<fieldset disabled>", await _site.GetAsync("/RWSConfiguration/Index"));
+        Assert.Contains("You have read-only access to the configuration.", await _site.SaveConfigurationAsync(propertyTypes: new[] { 4 }));
+        Assert.Equal(0L, TestSite.Scalar("SELECT count(*) FROM \"RWSConfigurations\""));
 
         await _site.PostFormAsync("/RWSUserAccess/Index", Rights(true));
         Assert.Equal(3L, TestSite.Scalar("SELECT count(*) FROM RWSRoleActionMapping"));
