@@ -32,7 +32,7 @@ namespace LorreRel.Constants
             { "<! [CDATA[","" },
             { "]]>","" },
             { "&ldquo;","“" },
-            { "&rdquo;;","”" }
+            { "&rdquo;","”" }
 
         };
 

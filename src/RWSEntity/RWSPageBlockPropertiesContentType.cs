@@ -24,13 +24,13 @@ namespace LorreRel.RWSEntity
         public string PageBlockContentTypeName { get; set; }
 
         /// <summary>
-        /// The direct cast throws InvalidCastException for another type, and a null argument or a
-        /// null PageBlockContentTypeName on this instance throws NullReferenceException.
+        /// Null or another type is never equal; names are compared with string equality, so null
+        /// names are allowed.
         /// </summary>
         public override bool Equals(object obj)
         {
-            RWSPageBlockPropertiesContentType article = (RWSPageBlockPropertiesContentType)obj;
-            return PageBlockContentTypeName.Equals(article.PageBlockContentTypeName)
+            return obj is RWSPageBlockPropertiesContentType article
+                && PageBlockContentTypeName == article.PageBlockContentTypeName
                 && PageBlockContentTypePKId == article.PageBlockContentTypePKId;
         }
 

@@ -114,7 +114,7 @@ namespace LorreRel.RWSEntity
         [Required(ErrorMessage = "Due Date is Required")]
         [Display(Name = "Due Date")]
         [DataType(DataType.Date)]
-        [DisplayFormat(DataFormatString = "{dd/mm/yyyy}", ApplyFormatInEditMode = true)]
+        [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}", ApplyFormatInEditMode = true)]
         public DateTime DueDate { get; set; }
 
         /// <summary>

@@ -246,8 +246,8 @@ namespace LorreRel.RWSHelperRepository
                     command.CommandText = "RWSGetTblPropertyDefinition";
                     command.CommandType = CommandType.StoredProcedure;
                     // OpenConnection opens the context's own connection so that the command built
-                    // from GetDbConnection can run. The matching CloseConnection sits only on the
-                    // success path, after reading finishes.
+                    // from GetDbConnection can run. The matching CloseConnection runs after reading
+                    // finishes, or in the catch when reading fails.
                     dbContext.Database.OpenConnection();
                     using (var result = command.ExecuteReader())
                     {
@@ -272,6 +272,7 @@ namespace LorreRel.RWSHelperRepository
             }
             catch (Exception ex)
             {
+                dbContext.Database.CloseConnection();
                 RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, pageName, "GettblPropertiesDefinationType");
                 return null;
             }
@@ -318,6 +319,7 @@ namespace LorreRel.RWSHelperRepository
             }
             catch (Exception ex)
             {
+                dbContext.Database.CloseConnection();
                 RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, pageName, "GetRoleActionMapping");
                 return null;
             }
@@ -357,6 +359,7 @@ namespace LorreRel.RWSHelperRepository
             }
             catch (Exception ex)
             {
+                dbContext.Database.CloseConnection();
                 RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, pageName, "GetActionMasterData");
                 return null;
             }
@@ -396,6 +399,7 @@ namespace LorreRel.RWSHelperRepository
             }
             catch (Exception ex)
             {
+                dbContext.Database.CloseConnection();
                 RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, pageName, "GetUserByUserName");
                 return null;
             }
@@ -422,12 +426,14 @@ namespace LorreRel.RWSHelperRepository
                     // procedure did not raise an error.
                     using (var result = command.ExecuteReader())
                     {
+                        dbContext.Database.CloseConnection();
                         return true;
                     }
                 }
             }
             catch (Exception ex)
             {
+                dbContext.Database.CloseConnection();
                 RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, pageName, "RWSCreateUpdateRoleActionMapping");
                 return false;
             }
@@ -459,6 +465,7 @@ namespace LorreRel.RWSHelperRepository
             }
             catch (Exception)
             {
+                dbContext.Database.CloseConnection();
                 // do not do anything with this exception
                 return 0;
             }
@@ -901,6 +908,7 @@ namespace LorreRel.RWSHelperRepository
             }
             catch (Exception ex)
             {
+                dbContext.Database.CloseConnection();
                 RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, pageName, "RWSGetExceptionLogDetails");
                 return null;
             }

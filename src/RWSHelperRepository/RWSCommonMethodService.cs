@@ -888,15 +888,35 @@ public partial class RWSCommonMethodService(
 
             if (isCDATA)
             {
-                fieldDictionary.Add(childNode.Name, WebUtility.HtmlDecode(childNode.InnerText));
+                AddField(fieldDictionary, childNode.Name, WebUtility.HtmlDecode(childNode.InnerText));
             }
             else
             {
-                fieldDictionary.Add(childNode.Name, ConvertXmlNodeToDictionary(childNode));
+                AddField(fieldDictionary, childNode.Name, ConvertXmlNodeToDictionary(childNode));
             }
         }
 
         return fieldDictionary;
+    }
+
+    /// <summary>
+    /// Sibling elements with one name, as a list of dictionaries is written, keep all their values
+    /// in a list under that name.
+    /// </summary>
+    private static void AddField(Dictionary<string, object?> fieldDictionary, string name, object? value)
+    {
+        if (!fieldDictionary.TryGetValue(name, out var existing))
+        {
+            fieldDictionary.Add(name, value);
+        }
+        else if (existing is List<object?> values)
+        {
+            values.Add(value);
+        }
+        else
+        {
+            fieldDictionary[name] = new List<object?> { existing, value };
+        }
     }
     /// <summary>
     /// Gets any type and assembly based upon a string of type inlcuding assembly name

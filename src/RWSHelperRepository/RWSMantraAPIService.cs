@@ -2,7 +2,7 @@
  * Calls the cloud translation service over HTTP. It gets a bearer token with a client-credentials
  * post, sends authorized GET and POST requests to the configured base URL, and downloads
  * target-file versions, which it saves as XML files in a download folder under the content root.
- * The configuration, logger, download path and token are held in static fields that each
+ * The configuration, logger and download path are held in static fields that each
  * constructor call overwrites. All instances, and the static GetBaseUrlFromDatabase, therefore
  * share the values from the latest construction, and GetBaseUrlFromDatabase needs a constructor to
  * have run first. Every public method catches its own exceptions, writes them to the database log
@@ -28,10 +28,9 @@ namespace LorreRel.RWSHelperRepository
 	public class RWSMantraAPIService
 	{
 		/// <summary>
-		/// Token used by the latest DownloadTargetFile call; it is shared by all instances because
-		/// the field is static.
+		/// Token used by this instance's latest DownloadTargetFile call.
 		/// </summary>
-		private static string accessToken = string.Empty; 
+		private string accessToken = string.Empty; 
 		private static LorreRel.ApplicationContext _applicationContext;
 		private static IWebHostEnvironment _hostingEnvironment;
 		private static string folderPathDownload;
@@ -173,8 +172,8 @@ namespace LorreRel.RWSHelperRepository
 		/// <summary>
 		/// Requests a new token on every call by blocking on GetAuthorizeToken, then posts the JSON
 		/// content to the base URL plus url. The response body is returned whatever the status
-		/// code, so an error reply comes back as text; an empty string is returned only when an
-		/// exception occurs.
+		/// code, so an error reply comes back as text; an empty string is returned when the token
+		/// request fails or an exception occurs.
 		/// </summary>
 		public async Task<string> PostMantraService(string url, string content)
 		{
@@ -186,7 +185,12 @@ namespace LorreRel.RWSHelperRepository
 				using var httpClient = new HttpClient();
 				url = GetBaseUrlFromDatabase() + url;
 				// default header settings
-				httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", GetAuthorizeToken().Result.Message);
+				var authorizeToken = GetAuthorizeToken().Result;
+				if (!authorizeToken.Status)
+				{
+					return responseContentString;
+				}
+				httpClient.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", authorizeToken.Message);
 				AddCallerAppHeader(httpClient);
 				var httpContent = new StringContent(content, Encoding.UTF8,  "application/json");
 				var resp = await httpClient.PostAsync(url, httpContent).ConfigureAwait(false);
@@ -208,7 +212,8 @@ namespace LorreRel.RWSHelperRepository
 
 		#region Language Cloud DOWNLOAD FILE Method
 		/// <summary>
-		/// Uses the given token, or a newly requested one when it is null or empty. For project
+		/// Uses the given token, or a newly requested one when it is null or empty; when that request
+		/// fails, nothing is downloaded. For project
 		/// "p1", file "t9" and version "v2" it requests
 		/// {base}/projects/p1/target-files/t9/versions/v2/download and writes folderPathDownload +
 		/// "t9.xml". Returns targetFileID on success and an empty string on any failure.
@@ -222,13 +227,22 @@ namespace LorreRel.RWSHelperRepository
 					System.IO.Directory.CreateDirectory(folderPathDownload);
 				}
 				var url = $"{GetBaseUrlFromDatabase()}/projects/{projectid}/target-files/{targetFileID}/versions/{versionId}/download";
-				var httpClient = new HttpClient();
-				var request = new HttpRequestMessage(HttpMethod.Get, url);
-				accessToken = String.IsNullOrEmpty(token) ? GetAuthorizeToken().Result.Message : token;
+				using var httpClient = new HttpClient();
+				using var request = new HttpRequestMessage(HttpMethod.Get, url);
+				if (String.IsNullOrEmpty(token))
+				{
+					var authorizeToken = GetAuthorizeToken().Result;
+					if (!authorizeToken.Status)
+					{
+						return String.Empty;
+					}
+					token = authorizeToken.Message;
+				}
+				accessToken = token;
 				request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", accessToken);
 				request.Headers.TryAddWithoutValidation("Accept", "application/json");
 				request.Headers.TryAddWithoutValidation("X-LC-Tenant", _applicationContext.Configuration.Tenant);
-				var response = await httpClient.SendAsync(request);
+				using var response = await httpClient.SendAsync(request);
 				response.EnsureSuccessStatusCode();
 				string content = await response.Content.ReadAsStringAsync();
 				// Path.Combine with one argument returns it unchanged, so the path is exactly the

@@ -120,7 +120,7 @@ public class RWSProjectModel : RWSBase
     [Required(ErrorMessage = "Due Date is Required")]
     [Display(Name = "Due Date")]
     [DataType(DataType.Date)]
-    [DisplayFormat(DataFormatString = "{dd/mm/yyyy}",
+    [DisplayFormat(DataFormatString = "{0:dd/MM/yyyy}",
         ApplyFormatInEditMode = true)]
     public DateTime DueDate { get; set; } = DateTime.Today;
 

@@ -48,6 +48,19 @@ public class ScheduledJobTests
     }
 
     [Fact]
+    public async Task AFileWhoseLanguageIsNoLongerMappedKeepsTheProjectOpen()
+    {
+        await _site.CreateProjectAsync("Spring & summer", TestSite.SpringItems);
+        await TestSite.DeliverAsync(TestSite.ProjectId("Spring & summer"));
+        await _site.SaveLanguageMappingAsync(de: "de-AT");
+
+        var result = await RunJobAsync();
+        Assert.Matches("Spring &amp; summer </td><td[^>]*> 0 </td><td[^>]*> 3</td><td[^>]*> de-DE</td>", result);
+        Assert.Matches("Attempted Projects.*\\s*.*\\s*.*\\s*.*\\s*<tr>\\s*<td[^>]*>1</td>\\s*<td[^>]*>0</td>\\s*<td[^>]*>1</td>", result);
+        Assert.Equal(0, TestSite.Scalar("SELECT \"ProjectStatus\" FROM \"RWSProject\""));
+    }
+
+    [Fact]
     public async Task StopDuringARunEndsItWithTheStoppedMessage()
     {
         await _site.CreateProjectAsync("Stopped launch", TestSite.SpringItems);

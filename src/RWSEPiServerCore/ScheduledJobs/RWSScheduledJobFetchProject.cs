@@ -324,9 +324,9 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                                     XmlElement? rootElement = translatedxmlDoc?.DocumentElement;
 
-                                    // The XML error branch counts the file as failed but does not
-                                    // set operationErrorOccured, so such a file alone does not
-                                    // move the project into the failed count.
+                                    // The XML error branch counts the file as failed and sets
+                                    // operationErrorOccured, so the project is not completed and
+                                    // the file is fetched again on the next run.
                                     if (translatedxmlDoc != null && rootElement != null && languageCode?.Trim().Length > 0)
                                     {
                                         OnStatusChanged(projectStatusMessage + ","
@@ -353,7 +353,10 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                                         //Parse only the required file for translation
 
-                                        if (getProjectDetails.Where(x => x.TargetPages.ToString().Equals(translatedArticleNodeId, StringComparison.OrdinalIgnoreCase)).FirstOrDefault() != null)
+                                        // A file whose id is not among the project's target pages is
+                                        // not saved and counts as failed.
+                                        var isTargetPage = getProjectDetails.Where(x => x.TargetPages.ToString().Equals(translatedArticleNodeId, StringComparison.OrdinalIgnoreCase)).FirstOrDefault() != null;
+                                        if (isTargetPage)
                                         {
                                             XmlElement? xmlElement = (XmlElement?)childElementObject;
 
@@ -369,7 +372,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                                         }
 
                                         //Translate and save process
-                                        if (!TranslateAndSave(Convert.ToInt32(translatedArticleNodeId), item.LanguageDirection.SourceLanguage.LanguageCode, languageCode, translatedArticleNodeValues))
+                                        if (!isTargetPage || !TranslateAndSave(Convert.ToInt32(translatedArticleNodeId), item.LanguageDirection.SourceLanguage.LanguageCode, languageCode, translatedArticleNodeValues))
                                         {
                                             sourceFileCount++;
                                             //Some error occured while translating
@@ -394,6 +397,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                                         string failedMessage = $"XML content of file with Id : {item.Id}" + $" having Project Id : {requiredFile.ProjectId} and Project Name:{requiredFile.ProjectName} is not correct";
                                         OnStatusChanged(failedMessage);
                                         _RWSCommonDBService.RWSLogErrorToDB(failedMessage, "xml content error", "LorreRelJob");
+                                        operationErrorOccured = true;
                                     }
                                 }
 
@@ -401,7 +405,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                                 // when the language had no matching files, in which case both
                                 // counts are 0.
                                 builder.Append("<tr>");
-                                builder.Append($"{subHeaderStyle} {requiredFile.ProjectName} </td>");
+                                builder.Append($"{subHeaderStyle} {System.Net.WebUtility.HtmlEncode(requiredFile.ProjectName)} </td>");
                                 builder.Append($"{subHeaderStyle} {destinationFileCount} </td>");
                                 builder.Append($"{subHeaderStyle} {sourceFileCount}</td>");
                                 builder.Append($"{subHeaderStyle} {languagePair.LanguageCode}</td>");
