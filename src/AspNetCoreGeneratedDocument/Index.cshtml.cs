@@ -1273,8 +1273,8 @@ WriteLiteral(@"value to current date and time
             dat");
 // min is set to the current time and the value to six days ahead, both shifted by the time-zone
 // offset before toISOString so that they stay local time; slicing to 16 characters leaves the
-// yyyy-MM-ddTHH:mm form the input expects. The full project option list is captured before any filtering so location changes can
-// restore options removed earlier. The target multiselect starts empty and disabled.
+// yyyy-MM-ddTHH:mm form the input expects. The full project option list is captured before any
+// filtering so location changes can restore options removed earlier. The target multiselect starts empty and disabled.
 WriteLiteral(@"aTextField: ""languageName"",
             dataValueField: ""languageID"",
             dataSource: [],
@@ -1303,8 +1303,8 @@ WriteLiteral(@"aTextField: ""languageName"",
            ");
 // Location changes rebuild the project options from the saved full list. The list keeps the empty
 // placeholder and the options whose value ends with "|" and the location id, so "7|12" stays for
-// location "12" and "7|2" is dropped. The first option is then selected and change is triggered so the
-// language lists reset.
+// location "12" and "7|2" is dropped. The first option is then selected and change is triggered
+// so the language lists reset.
 WriteLiteral(@"     value ? $("".selectedSourceLanguageSpan"").hide() : $("".selectedSourceLanguageSpan"").show();
             },
             enable: false

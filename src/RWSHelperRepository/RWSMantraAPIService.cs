@@ -213,8 +213,7 @@ namespace LorreRel.RWSHelperRepository
 		#region Language Cloud DOWNLOAD FILE Method
 		/// <summary>
 		/// Uses the given token, or a newly requested one when it is null or empty; when that request
-		/// fails, nothing is downloaded. For project
-		/// "p1", file "t9" and version "v2" it requests
+		/// fails, nothing is downloaded. For project "p1", file "t9" and version "v2" it requests
 		/// {base}/projects/p1/target-files/t9/versions/v2/download and writes folderPathDownload +
 		/// "t9.xml". Returns targetFileID on success and an empty string on any failure.
 		/// </summary>
