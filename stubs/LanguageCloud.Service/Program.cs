@@ -29,7 +29,8 @@ var templates = new[]
     new Template("tpl-1", "Standard translation", new[] { D("en-US", "de-DE"), D("en-US", "sv-SE"), D("en-US", "fr-FR") }, location),
     new Template("tpl-2", "Quick translation", new[] { D("en-US", "de-AT"), D("en-US", "es-ES") }, location)
 };
-IResult Error(int status, string message) => Results.Json(new { message }, statusCode: status);
+// Error bodies carry "Message" with a capital M, the name the add-on reads from them.
+IResult Error(int status, string message) => Results.Json(new { Message = message }, new System.Text.Json.JsonSerializerOptions(), statusCode: status);
 
 app.MapPost("/oauth/token", (HttpRequest request) =>
 {
