@@ -19,7 +19,7 @@ namespace LorreRel
             services.AddTransient<RWSDBContext>();
             services.AddTransient<RWSCommonDBService>();
             services.AddTransient<RWSCommonMethodService>();
-            services.AddTransient<RWSMantraAPIService>();
+            services.AddTransient<RWSLanguageCloudAPIService>();
             services.AddSingleton<ApplicationContext>();
             // Filters
             services.AddTransient<RWSCustomerPropertyAttribute>();

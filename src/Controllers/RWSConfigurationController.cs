@@ -23,18 +23,18 @@ namespace LorreRel.Controllers
     public class RWSConfigurationController : BaseController
     {
         private readonly RWSCommonDBService _rwsCommonDBService;
-        private readonly RWSMantraAPIService _rwsMantraApiService;
+        private readonly RWSLanguageCloudAPIService _rwsLanguageCloudApiService;
         private static ApplicationContext _applicationContext;
         private readonly ILogger<RWSConfigurationController> _logger;
         private readonly RWSCommonMethodService _rwsCommonMethodService;
 
         public RWSConfigurationController(RWSCommonDBService rwsCommonDBService, ILogger<RWSConfigurationController> logger, ApplicationContext applicationContext
-            , RWSMantraAPIService rwsMantraApiService, RWSCommonMethodService rWSCommonMethodService)
+            , RWSLanguageCloudAPIService rwsLanguageCloudApiService, RWSCommonMethodService rWSCommonMethodService)
         {
             _rwsCommonDBService = rwsCommonDBService;
             _logger = logger;
             _applicationContext = applicationContext;
-            _rwsMantraApiService = rwsMantraApiService;
+            _rwsLanguageCloudApiService = rwsLanguageCloudApiService;
             _rwsCommonMethodService = rWSCommonMethodService;
         }
 
@@ -160,12 +160,12 @@ namespace LorreRel.Controllers
                     }
                     _applicationContext.Configuration = model;                  
 
-                    var token = _rwsMantraApiService.GetAuthorizeToken().Result;
+                    var token = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
                     if (token != null && token.Status)
                     {
                         var jresponseBodys = string.Empty;
 
-                        if (string.IsNullOrEmpty(_rwsMantraApiService.GetLanguageCloudService(ApiEndpointConstant.LanguageList, token.Message, out jresponseBodys)))
+                        if (string.IsNullOrEmpty(_rwsLanguageCloudApiService.GetLanguageCloudService(ApiEndpointConstant.LanguageList, token.Message, out jresponseBodys)))
                         {
                             _applicationContext.Configuration = existingConfiguration;
                             return RedirectToAction("Index", new RWSStatusMessage { Message = "Invalid Base Address/Trados Account Id.Please Try again", Status = false });

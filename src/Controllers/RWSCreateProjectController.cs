@@ -48,7 +48,7 @@ namespace LorreRel.Controllers
     {
         private readonly RWSCommonDBService _rwsCommonDBService;
         private readonly RWSCommonMethodService _rwsCommonMethodService;
-        private readonly RWSMantraAPIService _rwsMantraApiService;
+        private readonly RWSLanguageCloudAPIService _rwsLanguageCloudApiService;
         /// <summary>
         /// Static but assigned in the constructor, so every new controller instance overwrites it
         /// and all instances share the context of the latest one; the POST Index reads the client
@@ -65,11 +65,11 @@ namespace LorreRel.Controllers
         private static readonly Lazy<ISiteDefinitionRepository> _siteDefinitionRepo =
             new Lazy<ISiteDefinitionRepository>(() =>
                 ServiceLocator.Current.GetInstance<ISiteDefinitionRepository>());
-        public RWSCreateProjectController(RWSCommonDBService configurationRepository, RWSCommonMethodService rWSCommonMethodService, RWSMantraAPIService rWSMantraAPIService, LorreRel.ApplicationContext applicationContext)
+        public RWSCreateProjectController(RWSCommonDBService configurationRepository, RWSCommonMethodService rWSCommonMethodService, RWSLanguageCloudAPIService rwsLanguageCloudApiService, LorreRel.ApplicationContext applicationContext)
         {
             _rwsCommonDBService = configurationRepository;
             _rwsCommonMethodService = rWSCommonMethodService;
-            _rwsMantraApiService = rWSMantraAPIService;
+            _rwsLanguageCloudApiService = rwsLanguageCloudApiService;
             _applicationContext = applicationContext;
         }
 
@@ -87,20 +87,20 @@ namespace LorreRel.Controllers
             string error = string.Empty;
             // Blocks on the async call. Message carries the token when Status is true and the
             // error text when it is false, which is how both branches below use it.
-            RWSStatusMessage cloudToken = _rwsMantraApiService.GetAuthorizeToken().Result;
+            RWSStatusMessage cloudToken = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
             string projectOptions = string.Empty;
             if (cloudToken != null && cloudToken.Status)
             {
                 // The user profile is read only to take its location.id, which scopes the project
                 // option request that follows; its error is shown like that request's.
-                var profileResponse = _rwsMantraApiService.GetLanguageCloudService(ApiEndpointConstant.SelfUserDetails, cloudToken.Message, out error);
+                var profileResponse = _rwsLanguageCloudApiService.GetLanguageCloudService(ApiEndpointConstant.SelfUserDetails, cloudToken.Message, out error);
                 if (!string.IsNullOrEmpty(error))
                 {
                     ViewData["Error"] = ((dynamic)JObject.Parse(error)).Message;
                     return View(model);
                 }
                 JObject profile = JObject.Parse(profileResponse);
-                projectOptions = _rwsMantraApiService.GetLanguageCloudService($"{ApiEndpointConstant.ProjectOptions}&location={profile.SelectToken("location.id")}&locationStrategy=lineage", cloudToken.Message, out error);
+                projectOptions = _rwsLanguageCloudApiService.GetLanguageCloudService($"{ApiEndpointConstant.ProjectOptions}&location={profile.SelectToken("location.id")}&locationStrategy=lineage", cloudToken.Message, out error);
                 if (!string.IsNullOrEmpty(error))
                 {
                     // The error body is parsed as JSON and its Message property is shown to the
@@ -264,7 +264,7 @@ namespace LorreRel.Controllers
         public async Task<ActionResult> Index(RWSProjectModel model)
         {
             ViewBag.IsTableView = model.IsTableView;
-            var cloudToken = _rwsMantraApiService.GetAuthorizeToken().Result;
+            var cloudToken = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
             if (ModelState.IsValid)
             {
 
@@ -448,14 +448,14 @@ namespace LorreRel.Controllers
         public JsonResult GetSourceTargetLanguage(string item)
         {
             string error = string.Empty;
-            RWSStatusMessage cloudToken = _rwsMantraApiService.GetAuthorizeToken().Result;
+            RWSStatusMessage cloudToken = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
             if (!cloudToken.Status)
             {
                 return Json(new { data = cloudToken.Message });
             }
 
             // This request carries no location parameter, unlike the one in Index.
-            var languageOptions = _rwsMantraApiService.GetLanguageCloudService(ApiEndpointConstant.ProjectOptions, cloudToken.Message, out error);            
+            var languageOptions = _rwsLanguageCloudApiService.GetLanguageCloudService(ApiEndpointConstant.ProjectOptions, cloudToken.Message, out error);            
 
             RWSProject model = new RWSProject();
             if (!string.IsNullOrEmpty(error))

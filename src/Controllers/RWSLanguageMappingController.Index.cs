@@ -82,13 +82,13 @@ namespace LorreRel.Controllers
         /// </summary>
         private void LoadServiceLanguages()
         {
-            var token = _rwsMantraApiService.GetAuthorizeToken().Result;
+            var token = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
             if (!token.Status)
             {
                 ViewData["Error"] = ApplicationMessageConstant.TokenGenerationErrorMessage;
                 return;
             }
-            var languages = _rwsMantraApiService.GetLanguageCloudService(ApiEndpointConstant.LanguageList, token.Message, out var error);
+            var languages = _rwsLanguageCloudApiService.GetLanguageCloudService(ApiEndpointConstant.LanguageList, token.Message, out var error);
             if (string.IsNullOrEmpty(languages))
             {
                 ViewData["Error"] = ApplicationMessageConstant.WrongConfigurationDetails + " " + error;

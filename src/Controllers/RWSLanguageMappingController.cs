@@ -18,7 +18,7 @@ namespace LorreRel.Controllers
     public partial class RWSLanguageMappingController : BaseController
     {
         private readonly RWSCommonDBService _rwsCommonDBService;
-        private readonly RWSMantraAPIService _rwsMantraApiService;
+        private readonly RWSLanguageCloudAPIService _rwsLanguageCloudApiService;
         private readonly ILogger<RWSLanguageMappingController> _logger;
         private static ApplicationContext _applicationContext;
         private readonly RWSCommonMethodService _rwsCommonMethodService;
@@ -28,12 +28,12 @@ namespace LorreRel.Controllers
         /// checks and makes no calls, so building the controller does nothing else.
         /// </summary>
         public RWSLanguageMappingController(RWSCommonDBService rwsCommonDBService, ILogger<RWSLanguageMappingController> logger,
-            ApplicationContext applicationContext, RWSMantraAPIService rwsMantraApiService, RWSCommonMethodService rWSCommonMethodService)
+            ApplicationContext applicationContext, RWSLanguageCloudAPIService rwsLanguageCloudApiService, RWSCommonMethodService rWSCommonMethodService)
         {
             _rwsCommonDBService = rwsCommonDBService;
             _logger = logger;
             _applicationContext = applicationContext;
-            _rwsMantraApiService = rwsMantraApiService;
+            _rwsLanguageCloudApiService = rwsLanguageCloudApiService;
             _rwsCommonMethodService = rWSCommonMethodService;
         }
     }

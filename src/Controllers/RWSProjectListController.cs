@@ -43,7 +43,7 @@ namespace LorreRel.Controllers
     [TypeFilter(typeof(RWSGlobalExceptionFilters))]
     public class RWSProjectListController : BaseController
     {
-        private readonly RWSMantraAPIService _rwsMantraApiService;
+        private readonly RWSLanguageCloudAPIService _rwsLanguageCloudApiService;
         private readonly RWSCommonMethodService _rwsCommonMethodService;
         private readonly ILogger<RWSProjectListController> _logger;
         private readonly RWSCommonDBService _rwsCommonDBService;
@@ -58,13 +58,13 @@ namespace LorreRel.Controllers
         /// All services come from dependency injection. The constructor only stores them and does
         /// no calls.
         /// </summary>
-        public RWSProjectListController(RWSMantraAPIService rwsMantraApiService,
+        public RWSProjectListController(RWSLanguageCloudAPIService rwsLanguageCloudApiService,
             RWSCommonMethodService rwsCommonMethodService,
             RWSCommonDBService rwsCommonDBService,
             ILogger<RWSProjectListController> logger,
             ApplicationContext applicationContext)
         {
-            _rwsMantraApiService = rwsMantraApiService;
+            _rwsLanguageCloudApiService = rwsLanguageCloudApiService;
             _rwsCommonMethodService = rwsCommonMethodService;
             _logger = logger;
             _rwsCommonDBService = rwsCommonDBService;
@@ -83,7 +83,7 @@ namespace LorreRel.Controllers
             List<RWSProjectListModel> projectListModels = new List<RWSProjectListModel>();
             // Only the token's Status is used here. The Language Cloud calls below authenticate
             // with ServiceCredentials, not with this token.
-            var phraseApiToken = _rwsMantraApiService.GetAuthorizeToken().Result;
+            var phraseApiToken = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
             ProjectDetailList projectDetailList = new ProjectDetailList();
             // On a failed token the empty ProjectDetailList is still passed, so the view renders
             // with just the error message.
@@ -295,7 +295,7 @@ namespace LorreRel.Controllers
                 }
                 // This token takes no part in the import. Its Status appears only in the skip log
                 // message further down.
-                var ephraseApiToken = await _rwsMantraApiService.GetAuthorizeToken();
+                var ephraseApiToken = await _rwsLanguageCloudApiService.GetAuthorizeToken();
                 var targetFileList = new List<TargetFile>();
                 var credentials =
                     new ServiceCredentials(_applicationContext.Configuration?.ClientID, _applicationContext.Configuration?.ClientSecret, _applicationContext.Configuration?.Tenant);

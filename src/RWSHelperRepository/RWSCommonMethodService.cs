@@ -38,7 +38,7 @@ namespace LorreRel.RWSHelperRepository;
 
 public partial class RWSCommonMethodService(
     IWebHostEnvironment hostingEnvironment,
-    RWSMantraAPIService rwsMantraApiService,
+    RWSLanguageCloudAPIService rwsLanguageCloudApiService,
     RWSCommonDBService rWSCommonDBService,
     ILogger<RWSEPiServerCore.ScheduledJobs.RWSScheduledJobFetchProject> logger,
     IEnumerable<IRWSXmlExport> rwsExmEport,
@@ -48,7 +48,7 @@ public partial class RWSCommonMethodService(
     private readonly IContentRepository _contentRepository = ServiceLocator.Current.GetInstance<IContentRepository>();
     private readonly IWebHostEnvironment _hostingEnvironment = hostingEnvironment;
     private readonly string folderPathUpload = Path.Combine(hostingEnvironment.ContentRootPath, DataConstant.UploadFIlePath);
-    private readonly RWSMantraAPIService _rwsMantraApiService = rwsMantraApiService;
+    private readonly RWSLanguageCloudAPIService _rwsLanguageCloudApiService = rwsLanguageCloudApiService;
     private readonly RWSCommonDBService _RWSCommonDBService = rWSCommonDBService;
     private readonly string translationActionType = rWSCommonDBService.GetConfigurations().Result is { } configuration
         ? configuration.SelectedTranslationActionType

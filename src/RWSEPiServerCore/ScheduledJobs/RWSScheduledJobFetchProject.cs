@@ -56,7 +56,7 @@ namespace RWSEPiServerCore.ScheduledJobs
 
         private readonly IWebHostEnvironment _env;
 
-        private readonly RWSMantraAPIService _rwsMantraApiService;
+        private readonly RWSLanguageCloudAPIService _rwsLanguageCloudApiService;
 
         private readonly string _folderPath;
 
@@ -91,7 +91,7 @@ namespace RWSEPiServerCore.ScheduledJobs
         /// database failure there surfaces while the job instance is being built.
         /// </summary>
         public RWSScheduledJobFetchProject(IWebHostEnvironment env, RWSCommonDBService rwsCommonDBService,
-            RWSMantraAPIService rwsMantraApiService, ILogger<RWSScheduledJobFetchProject> logger,
+            RWSLanguageCloudAPIService rwsLanguageCloudApiService, ILogger<RWSScheduledJobFetchProject> logger,
             ApplicationContext applicationContext, RWSCommonMethodService rWSCommonMethodService)
         {
             // Without this the scheduler will not call Stop, and the admin UI cannot request a
@@ -104,7 +104,7 @@ namespace RWSEPiServerCore.ScheduledJobs
 
             _RWSCommonDBService = rwsCommonDBService;
 
-            _rwsMantraApiService = rwsMantraApiService;
+            _rwsLanguageCloudApiService = rwsLanguageCloudApiService;
 
             _applicationContext = applicationContext;
 
@@ -196,7 +196,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                 List<string> allowedFileStatus = new() { "forDownload", "finished" };
 
                 //Get QOSS access token
-                RWSStatusMessage authorizeTokenStatus = _rwsMantraApiService.GetAuthorizeToken().GetAwaiter().GetResult();
+                RWSStatusMessage authorizeTokenStatus = _rwsLanguageCloudApiService.GetAuthorizeToken().GetAwaiter().GetResult();
 
                 IProjectClient projectClient = LanguageCloudClientProvider.GetProjectClient(new Rws.LanguageCloud.Sdk.Authentication.ServiceCredentials(_applicationContext.Configuration?.ClientID, _applicationContext.Configuration?.ClientSecret, _applicationContext.Configuration?.Tenant));
 
@@ -235,7 +235,7 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                             // Returns the JSON body as a string, which is parsed into
                             // TargetFileResponse and appended to the accumulated list.
-                            var responseData = _rwsMantraApiService.GetLanguageCloudService(restString, authorizeTokenStatus.Message!, out qossToken);
+                            var responseData = _rwsLanguageCloudApiService.GetLanguageCloudService(restString, authorizeTokenStatus.Message!, out qossToken);
 
                             TargetFileResponse targetFileResult = JObject.Parse(responseData).ToObject<TargetFileResponse>();
 
@@ -293,7 +293,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                                     // An empty download result counts as failure. The file is
                                     // counted as failed, the project is flagged, and the loop
                                     // moves to the next file without parsing.
-                                    if (string.IsNullOrEmpty(_rwsMantraApiService.DownloadTargetFile(requiredFile.ProjectCreationId, item.Id, item.LatestVersion.Id, authorizeTokenStatus.Message!).Result.ToString()))
+                                    if (string.IsNullOrEmpty(_rwsLanguageCloudApiService.DownloadTargetFile(requiredFile.ProjectCreationId, item.Id, item.LatestVersion.Id, authorizeTokenStatus.Message!).Result.ToString()))
                                     {
                                         sourceFileCount++;
 

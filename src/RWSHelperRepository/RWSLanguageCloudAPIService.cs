@@ -25,7 +25,7 @@ using System.Xml;
 
 namespace LorreRel.RWSHelperRepository
 {
-	public class RWSMantraAPIService
+	public class RWSLanguageCloudAPIService
 	{
 		/// <summary>
 		/// Token used by this instance's latest DownloadTargetFile call.
@@ -35,10 +35,10 @@ namespace LorreRel.RWSHelperRepository
 		private static IWebHostEnvironment _hostingEnvironment;
 		private static string folderPathDownload;
 		private static string baseurl;
-		private static ILogger<RWSMantraAPIService> _logger;
+		private static ILogger<RWSLanguageCloudAPIService> _logger;
 		private readonly RWSCommonDBService _RWSCommonDBService;
-		private static readonly string pageName = "RWSMantraAPIService";
-		public RWSMantraAPIService(IWebHostEnvironment hostingEnvironment, ILogger<RWSMantraAPIService> logger, LorreRel.ApplicationContext applicationContext, RWSCommonDBService rWSCommonDBService)
+		private static readonly string pageName = "RWSLanguageCloudAPIService";
+		public RWSLanguageCloudAPIService(IWebHostEnvironment hostingEnvironment, ILogger<RWSLanguageCloudAPIService> logger, LorreRel.ApplicationContext applicationContext, RWSCommonDBService rWSCommonDBService)
 		{
 			_applicationContext = applicationContext;
 			_hostingEnvironment = hostingEnvironment;
@@ -175,7 +175,7 @@ namespace LorreRel.RWSHelperRepository
 		/// code, so an error reply comes back as text; an empty string is returned when the token
 		/// request fails or an exception occurs.
 		/// </summary>
-		public async Task<string> PostMantraService(string url, string content)
+		public async Task<string> PostLanguageCloudService(string url, string content)
 		{
 			string responseContentString = string.Empty;
 
@@ -293,8 +293,8 @@ namespace LorreRel.RWSHelperRepository
 		#endregion
 
 		/// <summary>
-		/// Adds the caller-app header to the client's default headers. PostMantraService creates a
-		/// new client per call, so each request gets the header once.
+		/// Adds the caller-app header to the client's default headers. PostLanguageCloudService creates
+		/// a new client per call, so each request gets the header once.
 		/// </summary>
 		private static void AddCallerAppHeader(HttpClient request)
 		{
