@@ -163,9 +163,9 @@ namespace LorreRel.Controllers
                     var token = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
                     if (token != null && token.Status)
                     {
-                        var jresponseBodys = string.Empty;
+                        var error = string.Empty;
 
-                        if (string.IsNullOrEmpty(_rwsLanguageCloudApiService.GetLanguageCloudService(ApiEndpointConstant.LanguageList, token.Message, out jresponseBodys)))
+                        if (string.IsNullOrEmpty(_rwsLanguageCloudApiService.GetLanguageCloudService(ApiEndpointConstant.LanguageList, token.Message, out error)))
                         {
                             _applicationContext.Configuration = existingConfiguration;
                             return RedirectToAction("Index", new RWSStatusMessage { Message = "Invalid Base Address/Trados Account Id.Please Try again", Status = false });
@@ -213,11 +213,11 @@ namespace LorreRel.Controllers
                     var selectedList = new List<RWSTblPropertyDefinitionType>();
                     if (pageBlockProperty != null && pageBlockProperty.Count != 0)
                     {
-                        var SelectedIDs1 = new List<int>();
+                        var SelectedIDs = new List<int>();
                         foreach (var item in pageBlockProperty)
                         {
-                            SelectedIDs1.Add(item.PageBlockContentTypePKId);
-                            model.SelectedID = SelectedIDs1.ToArray();
+                            SelectedIDs.Add(item.PageBlockContentTypePKId);
+                            model.SelectedID = SelectedIDs.ToArray();
                             RWSTblPropertyDefinitionType rws = new RWSTblPropertyDefinitionType
                             {
                                 pkID = item.PageBlockContentTypePKId,

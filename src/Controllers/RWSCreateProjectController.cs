@@ -65,9 +65,9 @@ namespace LorreRel.Controllers
         private static readonly Lazy<ISiteDefinitionRepository> _siteDefinitionRepo =
             new Lazy<ISiteDefinitionRepository>(() =>
                 ServiceLocator.Current.GetInstance<ISiteDefinitionRepository>());
-        public RWSCreateProjectController(RWSCommonDBService configurationRepository, RWSCommonMethodService rWSCommonMethodService, RWSLanguageCloudAPIService rwsLanguageCloudApiService, LorreRel.ApplicationContext applicationContext)
+        public RWSCreateProjectController(RWSCommonDBService rwsCommonDBService, RWSCommonMethodService rWSCommonMethodService, RWSLanguageCloudAPIService rwsLanguageCloudApiService, LorreRel.ApplicationContext applicationContext)
         {
-            _rwsCommonDBService = configurationRepository;
+            _rwsCommonDBService = rwsCommonDBService;
             _rwsCommonMethodService = rWSCommonMethodService;
             _rwsLanguageCloudApiService = rwsLanguageCloudApiService;
             _applicationContext = applicationContext;

@@ -83,13 +83,13 @@ namespace LorreRel.Controllers
             List<RWSProjectListModel> projectListModels = new List<RWSProjectListModel>();
             // Only the token's Status is used here. The Language Cloud calls below authenticate
             // with ServiceCredentials, not with this token.
-            var phraseApiToken = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
+            var cloudToken = _rwsLanguageCloudApiService.GetAuthorizeToken().Result;
             ProjectDetailList projectDetailList = new ProjectDetailList();
             // On a failed token the empty ProjectDetailList is still passed, so the view renders
             // with just the error message.
-            if (!phraseApiToken.Status)
+            if (!cloudToken.Status)
             {
-                _rwsCommonDBService.RWSLogErrorToDB("Token Generation failed,Please Provide Correct Correct Client Id,Client Secret and Audience URL Information in Configuration page:," + phraseApiToken.Message, "RWSProjectListController", "Index Token error");
+                _rwsCommonDBService.RWSLogErrorToDB("Token Generation failed,Please Provide Correct Correct Client Id,Client Secret and Audience URL Information in Configuration page:," + cloudToken.Message, "RWSProjectListController", "Index Token error");
                 ViewData["Error"] = "Token Generation failed,Please Provide Correct Correct Client Id,Client Secret and Audience URL Information in Configuration page:";
                 return View(projectDetailList);
             }
@@ -295,7 +295,7 @@ namespace LorreRel.Controllers
                 }
                 // This token takes no part in the import. Its Status appears only in the skip log
                 // message further down.
-                var ephraseApiToken = await _rwsLanguageCloudApiService.GetAuthorizeToken();
+                var cloudToken = await _rwsLanguageCloudApiService.GetAuthorizeToken();
                 var targetFileList = new List<TargetFile>();
                 var credentials =
                     new ServiceCredentials(_applicationContext.Configuration?.ClientID, _applicationContext.Configuration?.ClientSecret, _applicationContext.Configuration?.Tenant);
@@ -363,7 +363,7 @@ namespace LorreRel.Controllers
                                 // translation is imported.
                                 downloadResponse = await trgfClient.DownloadFileVersionAsync(projectId,
                                     targetFile.Id, targetFile.LatestVersion.Id);
-                                var jsonRpc = string.Empty;
+                                var xmlContent = string.Empty;
                                 // With XmlResolver set to null, external resources referenced by
                                 // the document are not fetched while it loads.
                                 XmlDocument xmlDocument = new XmlDocument { XmlResolver = null };
@@ -379,13 +379,13 @@ namespace LorreRel.Controllers
                                 }
                                 using (StreamReader sr = new StreamReader(downloadResponse.Stream, Encoding.UTF8))
                                 {
-                                    jsonRpc = sr.ReadToEnd();
+                                    xmlContent = sr.ReadToEnd();
                                 }
                                 // LoadXml throws on malformed content. The inner catch then ends
                                 // the whole import and returns the statuses reached so far.
-                                xmlDocument.LoadXml(jsonRpc);//Downloaded file is xml
+                                xmlDocument.LoadXml(xmlContent);//Downloaded file is xml
                                 var translations = new Dictionary<string, string>();
-                                var pageCounted = string.Empty;
+                                var pageId = string.Empty;
                                 // The cloud language code is turned into the CMS language through
                                 // the first entry of GetMappedLanguage. An empty code or no
                                 // mapping leaves the file for the else branch below.
@@ -401,12 +401,12 @@ namespace LorreRel.Controllers
                                     
                                     
                                     XmlElement pageLinkElement = (XmlElement)rootNode.FirstChild;
-                                    pageCounted = pageLinkElement.NamespaceURI; // the page link is carried as namespace URI
+                                    pageId = pageLinkElement.NamespaceURI; // the page link is carried as namespace URI
                                     var pageContentTarget = pageLinkElement.FirstChild;
                                     // Field values are collected only when the page id matches a
                                     // stored TargetPages value without regard to case. Otherwise
                                     // nothing is saved and the file counts as failed below.
-                                    var isTargetPage = dbProjectDetails.FirstOrDefault(pd => pd.TargetPages.ToString().Equals(pageCounted, StringComparison.OrdinalIgnoreCase)) != null;
+                                    var isTargetPage = dbProjectDetails.FirstOrDefault(pd => pd.TargetPages.ToString().Equals(pageId, StringComparison.OrdinalIgnoreCase)) != null;
                                     if (isTargetPage)
                                     {
                                         XmlElement contentProps = (XmlElement)pageContentTarget;
@@ -426,7 +426,7 @@ namespace LorreRel.Controllers
                                     // for page 1234. A non-numeric value makes Convert.ToInt32
                                     // throw into the inner catch. The source language comes from
                                     // the file's own language direction.
-                                    if (isTargetPage && _rwsCommonMethodService.TranslateAndSave(Convert.ToInt32(pageCounted), targetFile.LanguageDirection.SourceLanguage.LanguageCode, projectLanguage, translations))
+                                    if (isTargetPage && _rwsCommonMethodService.TranslateAndSave(Convert.ToInt32(pageId), targetFile.LanguageDirection.SourceLanguage.LanguageCode, projectLanguage, translations))
                                     {
                                         // One saved page is enough to mark its whole language as
                                         // imported in the returned object.
@@ -435,14 +435,14 @@ namespace LorreRel.Controllers
                                         // false. CancelProjectImport calls the same method with a
                                         // null language and the flag true.
                                         await _rwsCommonDBService.SaveImportStatus(projectId, trgLang.LanguageCode,false);
-                                        _rwsCommonDBService.RWSLogErrorToDB($"Translation Completed for block/pageId" + " " + pageCounted + $" for Language {projectLanguage} for Project {rwsProject.ProjectName}", "LorreRelJob", "LorreRelJob");
+                                        _rwsCommonDBService.RWSLogErrorToDB($"Translation Completed for block/pageId" + " " + pageId + $" for Language {projectLanguage} for Project {rwsProject.ProjectName}", "LorreRelJob", "LorreRelJob");
                                     }
                                     else
                                     {
                                         // A failed save clears status, but the language keeps any
                                         // true value set by an earlier file.
                                         status = false;
-                                        var message = $"The page/block id {pageCounted} failed to translate for language  {projectLanguage} having project name {rwsProject.ProjectName}";
+                                        var message = $"The page/block id {pageId} failed to translate for language  {projectLanguage} having project name {rwsProject.ProjectName}";
                                         _rwsCommonDBService.RWSLogErrorToDB(message, "LorreRelJob", "LorreRelJob");
                                     }
                                     
@@ -462,7 +462,7 @@ namespace LorreRel.Controllers
                     {
                         _logger.LogError($"LorreRel, RWS Message :  The project id:{rwsProject.ProjectId} and Name:{rwsProject.ProjectName} is skipped for translation ");
                         _rwsCommonDBService.RWSLogErrorToDB($"LorreRel, RWS Message :  The project id:{rwsProject.ProjectId} and Name:{rwsProject.ProjectName} is skipped for translation {"" +
-                            $".The Reason for skipping Translation ,Project Status:{project?.Status},Project Details :{(project==null?"Null":"Not Null")},Project DetailsList from DB :{(dbProjectDetails==null?"Null":"Not Null")},Token Status :{ephraseApiToken.Status}"}", "LorreRelJob", "LorreRelJob");
+                            $".The Reason for skipping Translation ,Project Status:{project?.Status},Project Details :{(project==null?"Null":"Not Null")},Project DetailsList from DB :{(dbProjectDetails==null?"Null":"Not Null")},Token Status :{cloudToken.Status}"}", "LorreRelJob", "LorreRelJob");
                         return LangImportStatusCollection.ToString();
                     }
                     // Both branches return the same object. Only the logged summary differs

@@ -69,7 +69,7 @@ public partial class RWSCommonMethodService
                 property.Value = new XhtmlString(translated.Value);
                 break;
             case IList<XhtmlString>:
-                property.Value = PrepareAndGetXHtMLList(translated);
+                property.Value = PrepareAndGetXhtmlList(translated);
                 break;
             case IList<string>:
                 property.Value = parts.ToList();

@@ -41,8 +41,8 @@ public partial class RWSCommonMethodService(
     RWSLanguageCloudAPIService rwsLanguageCloudApiService,
     RWSCommonDBService rWSCommonDBService,
     ILogger<RWSEPiServerCore.ScheduledJobs.RWSScheduledJobFetchProject> logger,
-    IEnumerable<IRWSXmlExport> rwsExmEport,
-    IEnumerable<IRWSXmlImport> rwsExmImport)
+    IEnumerable<IRWSXmlExport> rwsCustomerPropertyExporters,
+    IEnumerable<IRWSXmlImport> rwsCustomerPropertyImporters)
 {
     private static readonly IContentLoader _contentLoader = ServiceLocator.Current.GetInstance<IContentLoader>();
     private readonly IContentRepository _contentRepository = ServiceLocator.Current.GetInstance<IContentRepository>();
@@ -55,8 +55,8 @@ public partial class RWSCommonMethodService(
         : "Save";
 
     private readonly ILogger<RWSEPiServerCore.ScheduledJobs.RWSScheduledJobFetchProject> _logger = logger;
-    private readonly IEnumerable<IRWSXmlExport> _rwsCustomerPropertyExporters = rwsExmEport;
-    private readonly IEnumerable<IRWSXmlImport> _rwsCustomerPropertyImporters = rwsExmImport;
+    private readonly IEnumerable<IRWSXmlExport> _rwsCustomerPropertyExporters = rwsCustomerPropertyExporters;
+    private readonly IEnumerable<IRWSXmlImport> _rwsCustomerPropertyImporters = rwsCustomerPropertyImporters;
 
 
     /// <summary>
@@ -64,38 +64,38 @@ public partial class RWSCommonMethodService(
     /// </summary>
     public static List<TreeViewNode> GetAllContentTypes()
     {
-        var startPageId = SiteDefinition.Current;
-        if (startPageId is null || ContentReference.IsNullOrEmpty(startPageId.RootPage)) // Current can be null when run from EPiServer Find Index job.
+        var siteDefinition = SiteDefinition.Current;
+        if (siteDefinition is null || ContentReference.IsNullOrEmpty(siteDefinition.RootPage)) // Current can be null when run from EPiServer Find Index job.
         {
-            startPageId = ServiceLocator.Current.GetInstance<ISiteDefinitionRepository>().List().FirstOrDefault();
+            siteDefinition = ServiceLocator.Current.GetInstance<ISiteDefinitionRepository>().List().FirstOrDefault();
         }
 
-        if (startPageId?.StartPage is null)
+        if (siteDefinition?.StartPage is null)
         {
             return null;
         }
 
         var allNodes = new List<TreeViewNode>();
-        AddContentItemstoTreeNodes(startPageId.RootPage, allNodes);
+        AddContentItemstoTreeNodes(siteDefinition.RootPage, allNodes);
 
         return allNodes;
     }
 
     public static List<TreeViewNode> GetTreeLazyContentTypes()
     {
-        var startPageId = SiteDefinition.Current;
-        if (startPageId is null || ContentReference.IsNullOrEmpty(startPageId.RootPage)) // Current can be null when run from EPiServer Find Index job.
+        var siteDefinition = SiteDefinition.Current;
+        if (siteDefinition is null || ContentReference.IsNullOrEmpty(siteDefinition.RootPage)) // Current can be null when run from EPiServer Find Index job.
         {
-            startPageId = ServiceLocator.Current.GetInstance<ISiteDefinitionRepository>().List().FirstOrDefault();
+            siteDefinition = ServiceLocator.Current.GetInstance<ISiteDefinitionRepository>().List().FirstOrDefault();
         }
 
-        if (startPageId?.StartPage is null)
+        if (siteDefinition?.StartPage is null)
         {
             return null;
         }
 
         var allNodes = new List<TreeViewNode>();
-        AddContentItemstoTreeNodesForTreelazyLoading(startPageId.RootPage, allNodes, 2);
+        AddContentItemstoTreeNodesForTreelazyLoading(siteDefinition.RootPage, allNodes, 2);
 
         return allNodes;
     }
@@ -431,27 +431,27 @@ public partial class RWSCommonMethodService(
 
             if (!hasBlockData)
             {
-                var xhtLMLStringProperties = pageData.Property
+                var xhtmlStringProperties = pageData.Property
                     .Where(prop => prop.Value is XhtmlString).ToList();
 
-                foreach (var property in xhtLMLStringProperties)
+                foreach (var property in xhtmlStringProperties)
                 {
                     if (hasBlockData)
                     {
                         break;
                     }
 
-                    if (property.Value is not XhtmlString contentArea)
+                    if (property.Value is not XhtmlString xhtmlString)
                     {
                         continue;
                     }
 
-                    if (contentArea is not { Fragments: not null } || !contentArea.Fragments.Any())
+                    if (xhtmlString is not { Fragments: not null } || !xhtmlString.Fragments.Any())
                     {
                         continue;
                     }
 
-                    foreach (var fragment in contentArea.Fragments.GetFilteredFragments())
+                    foreach (var fragment in xhtmlString.Fragments.GetFilteredFragments())
                     {
                         if (fragment is not ContentFragment convertedFragment ||
                             convertedFragment.ContentLink is null ||
@@ -1378,11 +1378,11 @@ public partial class RWSCommonMethodService(
         }
     }
 
-    public static List<XhtmlString> PrepareAndGetXHtMLList(KeyValuePair<string, string> property)
+    public static List<XhtmlString> PrepareAndGetXhtmlList(KeyValuePair<string, string> property)
     {
-        var xhtMLSeparatedString = new List<string>(property.Value.Split($"--"));
+        var xhtmlSeparatedString = new List<string>(property.Value.Split($"--"));
         var result = new List<XhtmlString>();
-        foreach (var item in xhtMLSeparatedString)
+        foreach (var item in xhtmlSeparatedString)
         {
             result.Add(new XhtmlString(item));
         }

@@ -141,11 +141,11 @@ namespace RWSEPiServerCore.ScheduledJobs
         {
             OnStatusChanged("LorreRelJob Started");
 
-            // Per-language counters. destinationFileCount counts imported files; sourceFileCount
-            // counts files that failed download, parsing or import. Both are reset for each target
-            // language and become one results row.
-            int destinationFileCount = 0;
-            int sourceFileCount = 0;
+            // Per-language counters. importedFileCount counts imported files; failedFileCount counts
+            // files that failed download, parsing or import. Both are reset for each target language
+            // and become one results row.
+            int importedFileCount = 0;
+            int failedFileCount = 0;
 
             StringBuilder builder = new StringBuilder();
 
@@ -164,11 +164,12 @@ namespace RWSEPiServerCore.ScheduledJobs
             builder.Append($"{headerStyle} Language {closingTag}");
             builder.Append("</tr>");
 
-            // i counts projects whose files all imported without a flagged error, and j counts
-            // projects with at least one flagged error. Skipped projects and projects that throw
-            // land in neither, so i + j can be smaller than the number of projects read.
-            int i = 0;
-            int j = 0;
+            // successfulProjectCount counts projects whose files all imported without a flagged
+            // error, and failedProjectCount counts projects with at least one flagged error. Skipped
+            // projects and projects that throw land in neither, so the two can add up to fewer than
+            // the number of projects read.
+            int successfulProjectCount = 0;
+            int failedProjectCount = 0;
 
             try
             {
@@ -185,7 +186,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                     return "There is no Project In Database Available for Translation";
                 }
 
-                string qossToken = string.Empty;
+                string error = string.Empty;
 
                 // Service-side customer statuses meaning translated files can be collected. They
                 // are compared case-insensitively with the project's customerStatus.
@@ -195,7 +196,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                 // example, is reported separately and never downloaded.
                 List<string> allowedFileStatus = new() { "forDownload", "finished" };
 
-                //Get QOSS access token
+                //Get Language Cloud access token
                 RWSStatusMessage authorizeTokenStatus = _rwsLanguageCloudApiService.GetAuthorizeToken().GetAwaiter().GetResult();
 
                 IProjectClient projectClient = LanguageCloudClientProvider.GetProjectClient(new Rws.LanguageCloud.Sdk.Authentication.ServiceCredentials(_applicationContext.Configuration?.ClientID, _applicationContext.Configuration?.ClientSecret, _applicationContext.Configuration?.Tenant));
@@ -211,7 +212,7 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                         string projectFetchStatus = string.Empty;
 
-                        int tempCount = 0;
+                        int pageCount = 0;
 
                         int index = 0;
 
@@ -226,7 +227,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                         List<RWSProjectDetails> getProjectDetails = _RWSCommonDBService.GetProjectDetailsListFromDB(requiredFile.ProjectId);
 
                         // Pages through the target-file list 100 at a time using skip. Example:
-                        // ItemCount 250 gives tempCount 2 + 1 = 3, so requests use skip 0, 100 and
+                        // ItemCount 250 gives pageCount 2 + 1 = 3, so requests use skip 0, 100 and
                         // 200, and the loop ends when loopCount reaches 3.
                         do
                         {
@@ -235,17 +236,17 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                             // Returns the JSON body as a string, which is parsed into
                             // TargetFileResponse and appended to the accumulated list.
-                            var responseData = _rwsLanguageCloudApiService.GetLanguageCloudService(restString, authorizeTokenStatus.Message!, out qossToken);
+                            var responseData = _rwsLanguageCloudApiService.GetLanguageCloudService(restString, authorizeTokenStatus.Message!, out error);
 
                             TargetFileResponse targetFileResult = JObject.Parse(responseData).ToObject<TargetFileResponse>();
 
                             targetFiles.AddRange(targetFileResult.Items);
 
                             //Get total available page
-                            tempCount = (targetFileResult.ItemCount / 100) + 1;
+                            pageCount = (targetFileResult.ItemCount / 100) + 1;
 
                             loopCount = loopCount + 1;
-                        } while (tempCount > loopCount);
+                        } while (pageCount > loopCount);
 
                         //Get project status
                         string? projectStatus = response.AdditionalProperties["customerStatus"].ToString();
@@ -265,28 +266,28 @@ namespace RWSEPiServerCore.ScheduledJobs
                             // language by target language code, compared case-insensitively.
                             List<Language> targetList = response.LanguageDirections.Select(t => new Language { LanguageCode = t.TargetLanguage.LanguageCode }).ToList();
 
-                            foreach (var languagePair in targetList)
+                            foreach (var targetLanguage in targetList)
                             {
-                                sourceFileCount = 0;
-                                destinationFileCount = 0;
+                                failedFileCount = 0;
+                                importedFileCount = 0;
 
                                 // Cancelled files are only reported, once per language. The status
                                 // filter below already excludes them from download.
-                                var cancelledFilesInTargetLanguage = targetFiles.Where(x => x.Status.Equals("cancelled", StringComparison.OrdinalIgnoreCase) && x.LanguageDirection.TargetLanguage.LanguageCode.Equals(languagePair.LanguageCode, StringComparison.OrdinalIgnoreCase)).Select(x => x.Id).ToList();
+                                var cancelledFilesInTargetLanguage = targetFiles.Where(x => x.Status.Equals("cancelled", StringComparison.OrdinalIgnoreCase) && x.LanguageDirection.TargetLanguage.LanguageCode.Equals(targetLanguage.LanguageCode, StringComparison.OrdinalIgnoreCase)).Select(x => x.Id).ToList();
 
                                 if (cancelledFilesInTargetLanguage.Any())
                                 {
-                                    var cancelledFileMessage = $"There are {cancelledFilesInTargetLanguage.Count} files for the Target Language {languagePair.LanguageCode} is cancelled ," +
+                                    var cancelledFileMessage = $"There are {cancelledFilesInTargetLanguage.Count} files for the Target Language {targetLanguage.LanguageCode} is cancelled ," +
                                         $"Ids of cancelled files which got skipped" +
                                         $"  {string.Join(',', cancelledFilesInTargetLanguage)} for project Id {requiredFile.ProjectCreationId} and Project {requiredFile.ProjectName}";
                                     _RWSCommonDBService.RWSLogErrorToDB(cancelledFileMessage, $"CancelledFiles", DataConstant.RWSScheduledTranslatorJob_LorreRelJob);
                                     OnStatusChanged(cancelledFileMessage);
                                 }
 
-                                OnStatusChanged($"{projectStatusMessage} for Target Language {languagePair.LanguageCode}");
+                                OnStatusChanged($"{projectStatusMessage} for Target Language {targetLanguage.LanguageCode}");
 
                                 //---Get number of files handled for translation of  matched project
-                                var targetFileList = targetFiles.Where(x => x.LanguageDirection.TargetLanguage.LanguageCode.Equals(languagePair.LanguageCode, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(x.Id) && allowedFileStatus.Contains(x.Status, StringComparer.OrdinalIgnoreCase)).ToList();
+                                var targetFileList = targetFiles.Where(x => x.LanguageDirection.TargetLanguage.LanguageCode.Equals(targetLanguage.LanguageCode, StringComparison.OrdinalIgnoreCase) && !string.IsNullOrEmpty(x.Id) && allowedFileStatus.Contains(x.Status, StringComparer.OrdinalIgnoreCase)).ToList();
 
                                 foreach (TargetFile item in targetFileList)
                                 {
@@ -295,11 +296,11 @@ namespace RWSEPiServerCore.ScheduledJobs
                                     // moves to the next file without parsing.
                                     if (string.IsNullOrEmpty(_rwsLanguageCloudApiService.DownloadTargetFile(requiredFile.ProjectCreationId, item.Id, item.LatestVersion.Id, authorizeTokenStatus.Message!).Result.ToString()))
                                     {
-                                        sourceFileCount++;
+                                        failedFileCount++;
 
                                         string downloadErrorMessage = $"Something went wrong while Downloading the file with Id :" +
                                             $" {item.Id} having Project Id:{requiredFile.ProjectId},Project Name:{requiredFile.ProjectName}" +
-                                            $" for Target Language code is {languagePair.LanguageCode}";
+                                            $" for Target Language code is {targetLanguage.LanguageCode}";
 
                                         OnStatusChanged(downloadErrorMessage);
 
@@ -336,18 +337,18 @@ namespace RWSEPiServerCore.ScheduledJobs
                                         // whose namespace URI carries the page or block id. That
                                         // element's own first child is a "fields" element listing
                                         // the translated properties.
-                                        XmlNode? fieldsElement = rootElement.ChildNodes[0];
+                                        XmlNode? rootNode = rootElement.ChildNodes[0];
 
-                                        XmlElement? childElement = (XmlElement?)fieldsElement.FirstChild;
+                                        XmlElement? pageLinkElement = (XmlElement?)rootNode.FirstChild;
 
                                         // The id comes from the namespace URI, not from element
                                         // text or attributes. Convert.ToInt32 later needs it to be
                                         // numeric; otherwise the per-project catch logs the
                                         // exception, and the rest of that project's files are
                                         // abandoned.
-                                        translatedArticleNodeId = childElement.NamespaceURI;
+                                        translatedArticleNodeId = pageLinkElement.NamespaceURI;
 
-                                        var childElementObject = childElement.FirstChild;
+                                        var fieldsNode = pageLinkElement.FirstChild;
 
                                         OnStatusChanged($"Translation started for block/pageId" + $" {translatedArticleNodeId} of project {requiredFile.ProjectName} having project id {requiredFile.ProjectCreationId} for Language {languageCode}");
 
@@ -358,7 +359,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                                         var isTargetPage = getProjectDetails.Where(x => x.TargetPages.ToString().Equals(translatedArticleNodeId, StringComparison.OrdinalIgnoreCase)).FirstOrDefault() != null;
                                         if (isTargetPage)
                                         {
-                                            XmlElement? xmlElement = (XmlElement?)childElementObject;
+                                            XmlElement? xmlElement = (XmlElement?)fieldsNode;
 
                                             if (xmlElement.Name.Trim().Equals("fields", StringComparison.OrdinalIgnoreCase))
                                             {
@@ -374,7 +375,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                                         //Translate and save process
                                         if (!isTargetPage || !TranslateAndSave(Convert.ToInt32(translatedArticleNodeId), item.LanguageDirection.SourceLanguage.LanguageCode, languageCode, translatedArticleNodeValues))
                                         {
-                                            sourceFileCount++;
+                                            failedFileCount++;
                                             //Some error occured while translating
                                             operationErrorOccured = true;
                                             string failedMessage = $"The page/block id {translatedArticleNodeId} failed to translate for language  {languageCode} having project name {requiredFile.ProjectName}";
@@ -383,9 +384,9 @@ namespace RWSEPiServerCore.ScheduledJobs
                                         }
                                         else
                                         {
-                                            destinationFileCount++;
+                                            importedFileCount++;
                                             //Update the Completed Item
-                                            _RWSCommonDBService.SaveImportStatus(requiredFile.ProjectCreationId, languagePair.LanguageCode, false).GetAwaiter().GetResult();
+                                            _RWSCommonDBService.SaveImportStatus(requiredFile.ProjectCreationId, targetLanguage.LanguageCode, false).GetAwaiter().GetResult();
                                             string importedmessage = $"Translation Completed for block/pageId" + $" {translatedArticleNodeId} for Language {languageCode} for Project {requiredFile.ProjectName}";
                                             OnStatusChanged(importedmessage);
                                             _RWSCommonDBService.RWSLogErrorToDB(importedmessage, DataConstant.RWSScheduledTranslatorJob_LorreRelJob, DataConstant.RWSScheduledTranslatorJob_LorreRelJob);
@@ -393,7 +394,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                                     }
                                     else
                                     {
-                                        sourceFileCount++;
+                                        failedFileCount++;
                                         string failedMessage = $"XML content of file with Id : {item.Id}" + $" having Project Id : {requiredFile.ProjectId} and Project Name:{requiredFile.ProjectName} is not correct";
                                         OnStatusChanged(failedMessage);
                                         _RWSCommonDBService.RWSLogErrorToDB(failedMessage, "xml content error", "LorreRelJob");
@@ -406,9 +407,9 @@ namespace RWSEPiServerCore.ScheduledJobs
                                 // counts are 0.
                                 builder.Append("<tr>");
                                 builder.Append($"{subHeaderStyle} {System.Net.WebUtility.HtmlEncode(requiredFile.ProjectName)} </td>");
-                                builder.Append($"{subHeaderStyle} {destinationFileCount} </td>");
-                                builder.Append($"{subHeaderStyle} {sourceFileCount}</td>");
-                                builder.Append($"{subHeaderStyle} {languagePair.LanguageCode}</td>");
+                                builder.Append($"{subHeaderStyle} {importedFileCount} </td>");
+                                builder.Append($"{subHeaderStyle} {failedFileCount}</td>");
+                                builder.Append($"{subHeaderStyle} {targetLanguage.LanguageCode}</td>");
                                 builder.Append("</tr>");
                             }
 
@@ -416,13 +417,13 @@ namespace RWSEPiServerCore.ScheduledJobs
                             // flagged error counts as successful.
                             if (!operationErrorOccured)
                             {
-                                i++;
+                                successfulProjectCount++;
 
                                 //Chaange project status to complete status only when project status is forDownload and Completed
                                 if ((projectStatus.Equals("forDownload", StringComparison.OrdinalIgnoreCase)) ||
                                     (projectStatus.Equals("completed", StringComparison.OrdinalIgnoreCase)))
                                 {
-                                    //Update project status to complete in QOSS
+                                    //Update project status to complete in Language Cloud
                                     projectClient.CompleteProjectAsync(requiredFile.ProjectCreationId, CancellationToken.None).GetAwaiter().GetResult();
 
                                     _RWSCommonDBService.UpdateProjectStatus((int)ProjectDownloadStatus.Exported, requiredFile.ProjectCreationId).GetAwaiter().GetResult();
@@ -442,7 +443,7 @@ namespace RWSEPiServerCore.ScheduledJobs
                             else
                             {
                                 //If any error occured in during translation
-                                j = j + 1;
+                                failedProjectCount = failedProjectCount + 1;
 
                                 OnStatusChanged($"Translation Failed for few of the page/blocks for Project" + $" {requiredFile.ProjectName },{requiredFile.ProjectId}");
 
@@ -490,7 +491,7 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                 // Example: 3 clean projects and 1 with a flagged failure give Attempted 4,
                 // Successful 3, Failed 1.
-                int totalAttemptProjects = i + j;
+                int totalAttemptProjects = successfulProjectCount + failedProjectCount;
 
                 builder.AppendLine($"<u><b>Summary</b></u>");
                 builder.AppendLine($"<table cellpadding='5' cellspacing='0' style='border: 1px solid #ccc;font-size: 9pt;font-family:Arial;width:100%'>");
@@ -501,8 +502,8 @@ namespace RWSEPiServerCore.ScheduledJobs
                 builder.AppendLine($"</tr>");
                 builder.AppendLine($"<tr>");
                 builder.AppendLine($"{subHeaderStyle}{totalAttemptProjects}</td>");
-                builder.AppendLine($"{subHeaderStyle}{i}</td>");
-                builder.AppendLine($"{subHeaderStyle}{j}</td>");
+                builder.AppendLine($"{subHeaderStyle}{successfulProjectCount}</td>");
+                builder.AppendLine($"{subHeaderStyle}{failedProjectCount}</td>");
                 builder.AppendLine($"</tr>");
                 builder.AppendLine($"</table>");
 
