@@ -540,8 +540,8 @@ namespace LorreRel.Controllers
                 // The cloud project is completed first. If that call throws, the database status
                 // is left untouched and false is returned.
                 await projectClient.CompleteProjectAsync(projectId);
-                // The database status is then set to the value 4 for this project.
-                await _rwsCommonDBService.UpdateProjectStatus(4, projectId).ConfigureAwait(false);
+                // The database status is then set to Completed (4) for this project.
+                await _rwsCommonDBService.UpdateProjectStatus((int)RWSEnumConfig.ProjectStatusEnum.Completed, projectId).ConfigureAwait(false);
 
                 return await Task.FromResult(true);
             }
@@ -563,9 +563,9 @@ namespace LorreRel.Controllers
             try
             {
                 // Only the database changes here and no Language Cloud call is made. The status is
-                // set to the value 11 before the import status is saved with a null language and
+                // set to Cancelled (11) before the import status is saved with a null language and
                 // the flag true.
-                await _rwsCommonDBService.UpdateProjectStatus(11, projectId).ConfigureAwait(false);
+                await _rwsCommonDBService.UpdateProjectStatus((int)RWSEnumConfig.ProjectStatusEnum.Cancelled, projectId).ConfigureAwait(false);
                 await _rwsCommonDBService.SaveImportStatus(projectId, null,true);
                 return await Task.FromResult(true);
             }

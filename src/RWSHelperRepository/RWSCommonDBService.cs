@@ -737,9 +737,9 @@ namespace LorreRel.RWSHelperRepository
         {
             try
             {
-                // Filters on ProjectStatus values 0 and 5. UpdateProjectStatus is the method in
-                // this class that changes that value.
-                return dbContext.RWSProjects.Where(x => x.ProjectStatus == 0 || x.ProjectStatus == 5).ToList();
+                // Filters on ProjectStatus values Preparing (0) and PartialExport (5).
+                // UpdateProjectStatus is the method in this class that changes that value.
+                return dbContext.RWSProjects.Where(x => x.ProjectStatus == (int)RWSEnumConfig.ProjectStatusEnum.Preparing || x.ProjectStatus == (int)ProjectDownloadStatus.PartialExport).ToList();
 
             }
             catch (Exception ex)
