@@ -13,7 +13,6 @@ using LorreRel;
 using LorreRel.Controllers;
 using Microsoft.Extensions.Logging;
 using LorreRel.RWSModels;
-using LorreRel.RWSModels;
 using Newtonsoft.Json;
 using LorreRel.RWSFilters;
 
@@ -246,7 +245,7 @@ namespace LorreRel.Controllers
 
                 var exception = "LorreRel:" + ex.Message;
                 _rwsCommonDBService.RWSLogErrorToDB(ex.StackTrace + "," + ex.Message, "RWSConfigurationController", "Post Action");
-                _logger.LogError(exception, Array.Empty<object>());
+                _logger.LogError(exception);
                 if (_applicationContext.Configuration == model)
                 {
                     _applicationContext.Configuration = existingConfiguration;

@@ -17,7 +17,7 @@ namespace LorreRel.Controllers
         public RWSFileListController(RWSCommonDBService rwsCommonDBService, ILogger<RWSProjectListController> logger)
         {
             _logger = logger;
-            _rwsCommonDBService = rwsCommonDBService; ;
+            _rwsCommonDBService = rwsCommonDBService;
         }
         [Route("[action]")]
         [HttpGet]

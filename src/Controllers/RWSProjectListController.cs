@@ -29,7 +29,6 @@ using Rws.LanguageCloud.Sdk.Authentication;
 using LorreRel;
 using Microsoft.Extensions.Logging;
 using LorreRel.Constants;
-using LorreRel.RWSModels;
 using TargetFile = Rws.LanguageCloud.Sdk.TargetFile;
 using Language = Rws.LanguageCloud.Sdk.Language;
 using RWSProjectDetails = LorreRel.RWSEntity.RWSProjectDetails;
@@ -162,7 +161,7 @@ namespace LorreRel.Controllers
                     // ProjectOption ends up null.
                     var dictinaryOption = listProjectTemplates.Items.FirstOrDefault(opt => opt.Id == _rwsCommonMethodService.GetRWSSeparatorSubString(dbProject.SelectedProjectOptionId, 0, "|")); // get template information
                    
-                    var status = (RWSEnumConfig.ProjectStatusEnum)System.Enum.ToObject(typeof(RWSEnumConfig.ProjectStatusEnum), projectResponse.Status);
+                    var status = (RWSEnumConfig.ProjectStatusEnum)projectResponse.Status;
                     // Missing dates fall back to the current time. customerStatus is read from
                     // AdditionalProperties, so a project lacking that key throws and the page
                     // drops to the catch. ImportStatus maps null to "No", "CANCELLED" to
@@ -543,7 +542,7 @@ namespace LorreRel.Controllers
                 // The database status is then set to Completed (4) for this project.
                 await _rwsCommonDBService.UpdateProjectStatus((int)RWSEnumConfig.ProjectStatusEnum.Completed, projectId).ConfigureAwait(false);
 
-                return await Task.FromResult(true);
+                return true;
             }
             catch (Exception ex)
             {
@@ -567,7 +566,7 @@ namespace LorreRel.Controllers
                 // the flag true.
                 await _rwsCommonDBService.UpdateProjectStatus((int)RWSEnumConfig.ProjectStatusEnum.Cancelled, projectId).ConfigureAwait(false);
                 await _rwsCommonDBService.SaveImportStatus(projectId, null,true);
-                return await Task.FromResult(true);
+                return true;
             }
             catch (Exception ex)
             {

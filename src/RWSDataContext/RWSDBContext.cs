@@ -3,7 +3,6 @@
  * application configuration whenever it is configured.
  */
 using LorreRel.RWSEntity;
-using LorreRel.RWSEntity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 

@@ -13,7 +13,6 @@ using Microsoft.EntityFrameworkCore;
 using LorreRel.RWSDataContext;
 using LorreRel.RWSEntity;
 using LorreRel.RWSModels;
-using LorreRel.RWSModels;
 using RWSProjectDetails = LorreRel.RWSEntity.RWSProjectDetails;
 using LorreRel.Response;
 using System;

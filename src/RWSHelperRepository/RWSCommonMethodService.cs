@@ -1178,7 +1178,7 @@ public partial class RWSCommonMethodService(
                 Languages = []
             };
             var groupedData = initialLanguages
-                .GroupBy(lang => lang.languageCode.Split('-')[0].ToString())
+                .GroupBy(lang => lang.languageCode.Split('-')[0])
                 .Select(group => new { LanguageCode = group.Key, Variants = group.ToList() });
             foreach (var group in groupedData)
             {

@@ -3,7 +3,6 @@
  * exception logs. Each paginated class pairs one list with a separate Total count.
  */
 using LorreRel.RWSEntity;
-using LorreRel.RWSEntity;
 using System;
 using System.Collections.Generic;
 
