@@ -159,7 +159,7 @@ namespace LorreRel.Controllers
                     // The value GetRWSSeparatorSubString returns for index 0 and separator "|" of
                     // the stored option id is matched against template Ids. With no match,
                     // ProjectOption ends up null.
-                    var dictinaryOption = listProjectTemplates.Items.FirstOrDefault(opt => opt.Id == _rwsCommonMethodService.GetRWSSeparatorSubString(dbProject.SelectedProjectOptionId, 0, "|")); // get template information
+                    var projectTemplate = listProjectTemplates.Items.FirstOrDefault(opt => opt.Id == _rwsCommonMethodService.GetRWSSeparatorSubString(dbProject.SelectedProjectOptionId, 0, "|")); // get template information
                    
                     var status = (RWSEnumConfig.ProjectStatusEnum)projectResponse.Status;
                     // Missing dates fall back to the current time. customerStatus is read from
@@ -173,7 +173,7 @@ namespace LorreRel.Controllers
                         ProjectName = projectResponse.Name,
                         ProjectDelivered = projectResponse.DeliveredBy ?? DateTime.Now,
                         ProjectDueDate = projectResponse.DueBy ?? DateTime.Now,
-                        ProjectOption = dictinaryOption?.Name,
+                        ProjectOption = projectTemplate?.Name,
                         StatusText = RWSCustomerStatusMap.CustomerStatusMap.ContainsKey(projectResponse.AdditionalProperties["customerStatus"].ToString()) ? RWSCustomerStatusMap.CustomerStatusMap[projectResponse.AdditionalProperties["customerStatus"].ToString()] : projectResponse.AdditionalProperties["customerStatus"].ToString(),
                         ImportStatus = dbProject.ImportStatus != null ? dbProject.ImportStatus == "CANCELLED" ? "Cancelled" : "Yes" : "No"
                     };
