@@ -567,18 +567,18 @@ namespace RWSEPiServerCore.ScheduledJobs
                     return true;
                 }
 
-                // inlineEditor is the existing version in the content's own language branch. It
-                // serves as the template for the new branch.
+                // existingVersion is the version in the content's own language branch. It serves as
+                // the template for the new branch.
                 var currentLanguage = new CultureInfo(parentBlockOrPage.LanguageBranch());
 
-                var inlineEditor = _contentRepository!.Get<IContent>(blockOrPageContentReference, currentLanguage);
+                var existingVersion = _contentRepository!.Get<IContent>(blockOrPageContentReference, currentLanguage);
 
                 // Create the new block or page language branch.
                 IContent? targetBlockOrPage = null;
 
                 // When no version exists in that branch, the content is logged as unavailable and
                 // true is returned.
-                if (inlineEditor != null)
+                if (existingVersion != null)
                 {
                     // Blocks and pages use different CreateLanguageBranch type arguments. Content
                     // that is neither leaves targetBlockOrPage null, so the call below throws into
@@ -594,12 +594,12 @@ namespace RWSEPiServerCore.ScheduledJobs
 
                     //Copy necessary default properties
 
-                    targetBlockOrPage!.InitializeDefaultPropertyData(inlineEditor);
+                    targetBlockOrPage!.InitializeDefaultPropertyData(existingVersion);
 
                     // The name is copied only when the content link is writable.
                     if (!targetBlockOrPage.ContentLink.IsReadOnly)
                     {
-                        targetBlockOrPage.Name = inlineEditor.Name;
+                        targetBlockOrPage.Name = existingVersion.Name;
                     }
 
                     //if translatedArticleNodeValues count is zero .skip the translation
